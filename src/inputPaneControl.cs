@@ -1,0 +1,233 @@
+using System;
+using System.CodeDom;
+using System.Windows.Forms;
+using Microsoft.Office.Interop.Excel;
+using Excel = Microsoft.Office.Interop.Excel;
+using ListBox = System.Windows.Controls.ListBox;
+using Forms = System.Windows.Forms;
+using System.Linq;
+using System.Runtime.ConstrainedExecution;
+using System.Runtime.InteropServices;
+
+namespace ExcelAddIn2
+{
+    public partial class inputPaneControl : System.Windows.Forms.UserControl
+    {
+        /// <summary>
+        /// Fills the panel from the active cell, but only when it lies in the dimension column
+        /// between the corner cell's row and endRow.
+        /// </summary>
+        private void SheetSelectionChange()
+        {
+            //use corner cell from settings
+            Microsoft.Office.Interop.Excel.Range CybeviaCell = Globals.ThisAddIn.Application.Range[ExcelAddIn2.Properties.Settings.Default.DimCell];
+            Microsoft.Office.Interop.Excel.Range NoCell = Globals.ThisAddIn.Application.Range[ExcelAddIn2.Properties.Settings.Default.NoCell];
+            // Sets endRow, the last data row that the bounds check below accepts, and refreshes
+            // dataList.
+            Globals.Ribbons.Ribbon1.GetLastRow(CybeviaCell, NoCell, out endRow, out dataList);
+            Range currentSelectedCell = Globals.ThisAddIn.Application.ActiveCell;
+            // The column must equal the corner cell's column, so a cell to the right of the
+            // dimension column never loads.
+            if (currentSelectedCell.Row >= CybeviaCell.Row && currentSelectedCell.Row <= endRow &&
+                currentSelectedCell.Column >= CybeviaCell.Column && currentSelectedCell.Column == CybeviaCell.Column)
+            {
+                // Any error inside this block is ignored, and the fields keep whatever was set
+                // before the failure.
+                try
+                {
+                    string selectionValue = null;
+                    Range selection = Globals.ThisAddIn.Application.Selection as Range;
+                    // A merged area reports Count greater than 1, so it passes. A plain multi-cell
+                    // selection returns without changing the panel.
+                    bool isMerged = selection.MergeCells != null && Convert.ToBoolean(selection.MergeCells);
+                    if (!isMerged && selection != null && selection.Count != 1)
+                    {
+                        return;
+                    }
+
+                    // The cell to the right holds the note shown in textBox2.
+                    Range secondCell = selection.Offset[0, 1];
+
+                    // When ToleranceSetting is false, the note comes from the neighbouring cell.
+                    // When it is true, value and note share one cell, separated by a space.
+                    if (!Properties.Settings.Default.ToleranceSetting)
+                    {
+                        string valueSecondCell = null;
+                        if (selection.get_Value(Type.Missing) != null && !string.IsNullOrEmpty(selection.get_Value(Type.Missing).ToString()))
+                        {
+                            if (isMerged)
+                            {
+                                // Value2 of a merged range is a 1-based 2D array, and the content
+                                // sits in its top-left element [1, 1].
+                                selectionValue = ((object[,])selection.Value2)[1, 1].ToString();
+                            }
+                            else
+                            {
+                                selectionValue = selection.get_Value(Type.Missing).ToString();
+                            }
+
+                            // A brace-wrapped value or one ending in Æ is tolerance notation and
+                            // goes to the second tab.
+                            if (selectionValue != null && selectionValue.StartsWith("{") && selectionValue.EndsWith("}") || selectionValue.EndsWith("Æ"))
+                            {
+                                textBox1.Text = "";
+                                textBox2.Text = "";
+                                tabControl1.SelectedIndex = 1;
+
+                                // FindString returns -1 when no item starts with this character,
+                                // which leaves the combo box unselected.
+                                comboBox4.SelectedIndex = comboBox4.FindString(selectionValue[1].ToString());   //letter of tolerance
+                                // Trim removes braces only at the ends, and the Replace calls
+                                // strip the markers. For example, "{h|0.1|-0.2}" becomes
+                                // "h|0.1|-0.2".
+                                selectionValue = selectionValue.Trim('{', '}').Replace("~", "")
+                                    .Replace("`", "").Replace("_", "").Replace("}", "");                //all symbols except tolerance bands
+
+                                // Element 0 is the text before the first bar, so the bands start
+                                // at index 1. For example, "h|0.1|-0.2" gives textBox4 "0.1" and
+                                // textBox5 "-0.2", and textBox6 and textBox7 stay empty.
+                                string[] valueTolerances = selectionValue.Split('|');
+
+                                textBox4.Text = valueTolerances.Length > 1 ? valueTolerances[1] : "";
+                                textBox5.Text = valueTolerances.Length > 2 ? valueTolerances[2] : "";
+                                textBox6.Text = valueTolerances.Length > 3 ? valueTolerances[3] : "";
+                                textBox7.Text = valueTolerances.Length > 4 ? valueTolerances[4] : "";
+
+                                // A trailing Æ ends up in the last split part. It is stripped from
+                                // textBox7 and appended to textBox3.
+                                if (selectionValue.EndsWith("Æ"))
+                                {
+                                    textBox3.Text += "Æ";
+                                    textBox7.Text = textBox7.Text.Replace("Æ", "");
+                                }
+                                else
+                                {
+                                    textBox3.Text = textBox3.Text.Replace("Æ", "");
+                                }
+                            }
+                            else
+                            {
+                                comboBox4.SelectedIndex = -1;
+                                textBox3.Text = "";
+                                textBox4.Text = "";
+                                textBox5.Text = "";
+                                textBox6.Text = "";
+                                textBox7.Text = "";
+
+                                tabControl1.SelectedIndex = 0;
+
+                                // Convert.ToString turns a null value into an empty string, so an
+                                // empty note cell still works with Replace.
+                                valueSecondCell = Convert.ToString(secondCell.get_Value(Type.Missing));
+
+                                textBox1.Text = selectionValue;
+                                // Line breaks in the note show as "/" in the single-line box.
+                                textBox2.Text = valueSecondCell.Replace("\n", "/");
+                            }
+                        }
+                        else
+                        {
+                            //clear all
+                            textBox1.Text = "";
+                            textBox2.Text = "";
+                            comboBox4.SelectedIndex = -1;
+                            textBox3.Text = "";
+                            textBox4.Text = "";
+                            textBox5.Text = "";
+                            textBox6.Text = "";
+                            textBox7.Text = "";
+                        }
+                    }
+                    else
+                    {
+                        if (selection.get_Value(Type.Missing) != null && !string.IsNullOrEmpty(selection.get_Value(Type.Missing).ToString()))
+                        {
+                            if (isMerged)
+                            {
+                                selectionValue = ((object[,])selection.Value2)[1, 1].ToString();
+                            }
+                            else
+                            {
+                                selectionValue = selection.get_Value(Type.Missing).ToString();
+                            }
+
+                            if (selectionValue != null && selectionValue.StartsWith("{") && selectionValue.EndsWith("}") || selectionValue.EndsWith("Æ"))
+                            {
+                                textBox1.Text = "";
+                                textBox2.Text = "";
+                                tabControl1.SelectedIndex = 1;
+
+                                comboBox4.SelectedIndex = comboBox4.FindString(selectionValue[1].ToString());   //letter of tolerance
+                                selectionValue = selectionValue.Trim('{', '}').Replace("~", "")
+                                    .Replace("`", "").Replace("_", "").Replace("}", "");                //all symbols except tolerance bands
+
+                                string[] valueTolerances = selectionValue.Split('|');
+
+                                textBox4.Text = valueTolerances.Length > 1 ? valueTolerances[1] : "";
+                                textBox5.Text = valueTolerances.Length > 2 ? valueTolerances[2] : "";
+                                textBox6.Text = valueTolerances.Length > 3 ? valueTolerances[3] : "";
+                                textBox7.Text = valueTolerances.Length > 4 ? valueTolerances[4] : "";
+
+                                if (selectionValue.EndsWith("Æ"))
+                                {
+                                    textBox3.Text += "Æ";
+                                    textBox7.Text = textBox7.Text.Replace("Æ", "");
+                                }
+                                else
+                                {
+                                    textBox3.Text = textBox3.Text.Replace("Æ", "");
+                                }
+                            }
+                            else if (secondCell != null)
+                            {
+                                comboBox4.SelectedIndex = -1;
+                                textBox3.Text = "";
+                                textBox4.Text = "";
+                                textBox5.Text = "";
+                                textBox6.Text = "";
+                                textBox7.Text = "";
+
+                                tabControl1.SelectedIndex = 0;
+
+                                // For example, "12 H7" gives "12" and "H7". Words after the second
+                                // are ignored, and a double space leaves textBox2 empty.
+                                string[] output = selectionValue.Split(' ');   //space
+
+                                textBox1.Text = output[0];
+                                textBox2.Text = output.Length > 1 ? output[1] : "";
+                            }
+                        }
+                        else
+                        {
+                            //clear all
+                            textBox1.Text = "";
+                            textBox2.Text = "";
+                            comboBox4.SelectedIndex = -1;
+                            textBox3.Text = "";
+                            textBox4.Text = "";
+                            textBox5.Text = "";
+                            textBox6.Text = "";
+                            textBox7.Text = "";
+                        }
+                    }
+
+                    // Releases the COM wrappers so Excel objects are not held by the add-in.
+                    Marshal.ReleaseComObject(selection);
+                    Marshal.ReleaseComObject(secondCell);
+                    Marshal.ReleaseComObject(currentSelectedCell);
+                }
+                catch
+                {
+
+                }
+            }
+            else
+            {
+                // Outside the column, only the value and note are cleared. The tolerance fields
+                // keep their contents.
+                textBox1.Text = string.Empty;
+                textBox2.Text = string.Empty;
+            }
+        }
+    }
+}
