@@ -28,38 +28,6 @@ namespace ExcelAddIn2
             Main();
         }
 
-        bool TryGetLicenseData(out string userMail, out string serialNumber)
-        {
-            userMail = string.Empty;
-            serialNumber = string.Empty;
-
-            try
-            {
-
-                string appDataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-
-                string dimenProPath = Path.Combine(appDataPath, "Dimen Pro");
-
-                string licenseFilePath = Path.Combine(dimenProPath, "License.lic");
-
-                if (System.IO.File.Exists(licenseFilePath))
-                {
-                    string[] licenseData = System.IO.File.ReadAllLines(licenseFilePath);
-                    if (licenseData.Length >= 2)
-                    {
-                        userMail = licenseData[0];
-                        serialNumber = licenseData[1];
-                        return true;
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                System.Console.WriteLine("Error to Load License File" + ex.Message);
-            }
-            return false;
-        }
-
         private void Form2_Load(object sender, EventArgs e)
         {
             softworkz.DNA.DNA_SetProperties("CDMPathName", ThisAddIn.LicPath);
@@ -107,7 +75,7 @@ namespace ExcelAddIn2
             // 驗證使用者輸入的信箱與序號
             if (!string.IsNullOrEmpty(userMail) && !string.IsNullOrEmpty(serialNumber))
             {
-                if (ValidateLicense(userMail, serialNumber))
+                if (Globals.ThisAddIn.ValidateLicense(userMail, serialNumber))
                 {
                     using (System.IO.StreamWriter writer = new System.IO.StreamWriter(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Dimen Pro", "License.lic")))
                     {
@@ -136,44 +104,6 @@ namespace ExcelAddIn2
             }
 
 
-        }
-        bool ValidateLicense(string userMail, string serialNumber)
-        {
-            string macAddress = GetMacAddress();
-
-            string hashInput = Convert.ToBase64String(Encoding.UTF8.GetBytes(macAddress)) + userMail;
-
-            byte[] hashBytes;
-
-            using (SHA256 sha256 = SHA256.Create())
-            {
-                hashBytes = sha256.ComputeHash(Encoding.UTF8.GetBytes(hashInput));
-            }
-
-            string generatedSerialNumber = Convert.ToBase64String(hashBytes).Substring(15, 15);
-
-
-            if (generatedSerialNumber == serialNumber)
-            {
-                return true;
-            }
-            return false;
-        }
-
-        static string GetMacAddress()
-        {
-            string macAddress = "";
-
-            foreach (NetworkInterface networkInterface in NetworkInterface.GetAllNetworkInterfaces())
-            {
-                if (networkInterface.NetworkInterfaceType == NetworkInterfaceType.Ethernet ||
-                    networkInterface.NetworkInterfaceType == NetworkInterfaceType.Wireless80211)
-                {
-                    macAddress = networkInterface.GetPhysicalAddress().ToString();
-                    break;
-                }
-            }
-            return macAddress;
         }
 
         private void Form2_FormClosing(object sender, FormClosingEventArgs e)

@@ -23,7 +23,28 @@ namespace ExcelAddIn2
 {
     public partial class Ribbon1 : RibbonBase
     {
+        private string templatePath = ThisAddIn.LicPathWithoutFile;
+        private Form2 form2;
+        private bool isWpfFormOpen;
+        private bool isSettingWPFOpen;
+        private Workbook InitialWorkbook;
 
+        // Object fields behind the WPF windows: a field of a WPF type keeps the class from loading
+        // where WPF is absent.
+        private object wpfFormWindow;
+        private object settingWPFWindow;
+
+        private WPF wpfForm
+        {
+            get { return (WPF)wpfFormWindow; }
+            set { wpfFormWindow = value; }
+        }
+
+        private SettingWPF settingWPF
+        {
+            get { return (SettingWPF)settingWPFWindow; }
+            set { settingWPFWindow = value; }
+        }
 
         /// <summary>
         /// Both licence checks always run, and the workbook-data check runs second, so its Grb or
@@ -378,7 +399,7 @@ namespace ExcelAddIn2
 
         /// <summary>
         /// Deletes the selected row and then lowers the serials below it by one. endRow is measured
-        /// before the delete, so the loop bounds refer to the list as it was before.
+        /// before the delete, so after it the list ends on the row above endRow.
         /// </summary>
         private void button4_Click(object sender, RibbonControlEventArgs e)
         {
@@ -394,7 +415,7 @@ namespace ExcelAddIn2
 
             selectedCell.EntireRow.Delete(XlDeleteShiftDirection.xlShiftUp);
 
-            for (int i = startRow; i <= endRow; i++)
+            for (int i = startRow; i < endRow; i++)
             {
                 Excel.Range targetCell = Globals.ThisAddIn.Application.Cells[i, NoCell.Column];
                 int SerialiNum = Convert.ToInt32(targetCell.Value);

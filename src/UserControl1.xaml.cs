@@ -226,6 +226,19 @@ namespace ExcelAddIn2
 
         
 
+        /// <summary>
+        /// While tracking is on, selecting a row of the workbook centres that row's balloon.
+        /// </summary>
+        private void balltracking_Checked(object sender, RoutedEventArgs e)
+        {
+            activeWorkbook.SheetSelectionChange += Workbook_SheetSelectionChange;
+        }
+
+        private void balltracking_Unchecked(object sender, RoutedEventArgs e)
+        {
+            activeWorkbook.SheetSelectionChange -= Workbook_SheetSelectionChange;
+        }
+
         private void Workbook_SheetSelectionChange(object Sh, Range target)
         {
             Worksheet worksheet = (Worksheet)Sh;

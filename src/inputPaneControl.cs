@@ -1,5 +1,7 @@
 using System;
 using System.CodeDom;
+using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -13,6 +15,115 @@ namespace ExcelAddIn2
 {
     public partial class inputPaneControl : System.Windows.Forms.UserControl
     {
+        private int endRow;
+        private List<int> dataList;
+        private List<string> originalItems = new List<string>();
+        /// <summary>
+        /// The measuring instruments, one a line.
+        /// </summary>
+        private string toolfilePath = Path.Combine(ThisAddIn.LicPathWithoutFile, "MeasuringInstrument.txt");
+        private bool _isUpdatingTextBox;
+
+        public inputPaneControl()
+        {
+            InitializeComponent();
+            Globals.ThisAddIn.Application.SheetSelectionChange += (Sh, Target) => SheetSelectionChange();
+        }
+
+        private void getMeasureTool()
+        {
+            originalItems = File.Exists(toolfilePath) ? File.ReadAllLines(toolfilePath).ToList() : new List<string>();
+            FilterTextBox_TextChanged(this, EventArgs.Empty);
+        }
+
+        private void MoveUpSelectedItem()
+        {
+            MoveSelectedItem(-1);
+        }
+
+        private void MoveDownSelectedItem()
+        {
+            MoveSelectedItem(1);
+        }
+
+        /// <summary>
+        /// Swaps the selected instrument with its neighbour in the list, and the same two lines in
+        /// the file, and keeps it selected. At either end nothing moves.
+        /// </summary>
+        private void MoveSelectedItem(int step)
+        {
+            int index = listBox1.SelectedIndex;
+            int target = index + step;
+            if (index < 0 || target < 0 || target >= listBox1.Items.Count)
+            {
+                return;
+            }
+            string item = listBox1.Items[index].ToString();
+            string neighbour = listBox1.Items[target].ToString();
+            listBox1.Items[index] = neighbour;
+            listBox1.Items[target] = item;
+
+            List<string> lines = File.ReadAllLines(toolfilePath).ToList();
+            int itemLine = lines.FindIndex(line => line.Trim() == item.Trim());
+            int neighbourLine = lines.FindIndex(line => line.Trim() == neighbour.Trim());
+            lines[itemLine] = neighbour;
+            lines[neighbourLine] = item;
+            File.WriteAllLines(toolfilePath, lines);
+            originalItems = lines;
+
+            listBox1.SelectedIndex = target;
+        }
+
+        /// <summary>
+        /// Writes the pane back into the sheet, the inverse of SheetSelectionChange within the same
+        /// bounds: the value and note, or the braced tolerance, into the dimension cell. On the
+        /// instrument tab, the chosen instrument goes into the ToolCell column of the active row.
+        /// </summary>
+        private void EnterBut_Click(object sender, EventArgs e)
+        {
+            Range activeCell = Globals.ThisAddIn.Application.ActiveCell;
+            if (tabControl1.SelectedTab == tabPage4)
+            {
+                if (listBox1.SelectedItem != null)
+                {
+                    Range toolCell = Globals.ThisAddIn.Application.Range[Properties.Settings.Default.ToolCell];
+                    Range targetCell = Globals.ThisAddIn.Application.Cells[activeCell.Row, toolCell.Column];
+                    targetCell.Value = listBox1.SelectedItem.ToString();
+                    Marshal.ReleaseComObject(targetCell);
+                    Marshal.ReleaseComObject(toolCell);
+                }
+                Marshal.ReleaseComObject(activeCell);
+                return;
+            }
+
+            Range dimCell = Globals.ThisAddIn.Application.Range[Properties.Settings.Default.DimCell];
+            Range NoCell = Globals.ThisAddIn.Application.Range[Properties.Settings.Default.NoCell];
+            Globals.Ribbons.Ribbon1.GetLastRow(dimCell, NoCell, out endRow, out dataList);
+            if (activeCell.Row >= dimCell.Row && activeCell.Row <= endRow && activeCell.Column == dimCell.Column)
+            {
+                if (tabControl1.SelectedTab == tabPage2)
+                {
+                    // "{h|0.1|-0.2||}", with a trailing "Æ" when textBox3 ends with one.
+                    activeCell.Value = "{" + comboBox4.SelectedItem + "|" + string.Join("|", textBox4.Text, textBox5.Text, textBox6.Text, textBox7.Text) + "}"
+                        + (textBox3.Text.EndsWith("Æ") ? "Æ" : "");
+                }
+                else if (Properties.Settings.Default.ToleranceSetting)
+                {
+                    activeCell.Value = textBox2.Text.Length == 0 ? textBox1.Text : textBox1.Text + " " + textBox2.Text;
+                }
+                else
+                {
+                    Range noteCell = activeCell.Offset[0, 1];
+                    activeCell.Value = textBox1.Text;
+                    noteCell.Value = textBox2.Text.Replace("/", "\n");
+                    Marshal.ReleaseComObject(noteCell);
+                }
+            }
+            Marshal.ReleaseComObject(NoCell);
+            Marshal.ReleaseComObject(dimCell);
+            Marshal.ReleaseComObject(activeCell);
+        }
+
         /// <summary>
         /// Fills the panel from the active cell, but only when it lies in the dimension column
         /// between the corner cell's row and endRow.
