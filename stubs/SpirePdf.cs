@@ -141,10 +141,6 @@ namespace Spire.Pdf.Widget
         {
             get
             {
-                if (index < 0 || index >= cache.Length)
-                {
-                    throw new ArgumentOutOfRangeException(nameof(index));
-                }
                 if (cache[index] == null)
                 {
                     cache[index] = new PdfPageBase(document.Pages[index]);
@@ -190,23 +186,8 @@ namespace Spire.Pdf.Graphics
 
         public void DrawString(string s, PdfFont font, PdfBrush brush, System.Drawing.PointF point, PdfStringFormat format)
         {
-            bool center = format.Alignment == PdfTextAlignment.Center;
-            bool right = format.Alignment == PdfTextAlignment.Right;
-            XStringFormat xformat;
-            switch (format.LineAlignment)
-            {
-                case PdfVerticalAlignment.Middle:
-                    xformat = center ? XStringFormats.Center : right ? XStringFormats.CenterRight : XStringFormats.CenterLeft;
-                    break;
-                case PdfVerticalAlignment.Bottom:
-                    xformat = center ? XStringFormats.BottomCenter : right ? XStringFormats.BottomRight : XStringFormats.BottomLeft;
-                    break;
-                default:
-                    xformat = center ? XStringFormats.TopCenter : right ? XStringFormats.TopRight : XStringFormats.TopLeft;
-                    break;
-            }
             var xfont = new XFont(font.familyName, font.size);
-            graphics.DrawString(s, xfont, brush.brush, new XPoint(point.X, point.Y), xformat);
+            graphics.DrawString(s, xfont, brush.brush, new XPoint(point.X, point.Y), XStringFormats.Center);
         }
     }
 
@@ -280,14 +261,11 @@ namespace Spire.Pdf.Graphics
         Bitmap
     }
 
+    /// <summary>
+    /// Text is centred on its point, across and down, which is the one alignment the add-in uses.
+    /// </summary>
     public class PdfStringFormat
     {
-        public PdfStringFormat()
-        {
-            Alignment = PdfTextAlignment.Left;
-            LineAlignment = PdfVerticalAlignment.Top;
-        }
-
         public PdfTextAlignment Alignment { get; set; }
 
         public PdfVerticalAlignment LineAlignment { get; set; }
@@ -295,15 +273,11 @@ namespace Spire.Pdf.Graphics
 
     public enum PdfTextAlignment
     {
-        Left,
-        Center,
-        Right
+        Center
     }
 
     public enum PdfVerticalAlignment
     {
-        Top,
-        Middle,
-        Bottom
+        Middle
     }
 }
