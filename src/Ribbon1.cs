@@ -29,8 +29,7 @@ namespace ExcelAddIn2
         private bool isSettingWPFOpen;
         private Workbook InitialWorkbook;
 
-        // Object fields behind the WPF windows: a field of a WPF type keeps the class from loading
-        // where WPF is absent.
+        // Object fields: a field of a WPF type would keep this class from loading without WPF.
         private object wpfFormWindow;
         private object settingWPFWindow;
 

@@ -15,8 +15,8 @@ namespace ExcelAddIn2
     public partial class ThisAddIn
     {
         /// <summary>
-        /// The add-in's folder in AppData, which also holds the templates, License.lic and the
-        /// instrument list, and the licence client's file in it.
+        /// The add-in's folder in AppData (templates, License.lic, the instrument list), and the
+        /// licence client's file in it.
         /// </summary>
         public static readonly string LicPathWithoutFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Dimen Pro");
         public static readonly string LicPath = Path.Combine(LicPathWithoutFile, "License.cdm");

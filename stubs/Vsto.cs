@@ -46,7 +46,7 @@ namespace Microsoft.Office.Tools.Ribbon
         public IList<RibbonTab> Tabs { get; } = new List<RibbonTab>();
         public string Name { get; set; }
         public string RibbonType { get; set; }
-        public IRibbonUI RibbonUI { get; } = new RibbonUI();
+        public RibbonUI RibbonUI { get; } = new RibbonUI();
 
         public void SuspendLayout()
         {

@@ -47,7 +47,7 @@ namespace ExcelAddIn2.Tests
 
                 Assert.Equal("Report2", excel.ActiveWorkbook.Name);
                 Assert.Equal(0, Ribbon.dropDown1.SelectedItemIndex);
-                Assert.Equal("TabAddIns", ((RibbonUI)typeof(RibbonBase).GetProperty("RibbonUI").GetValue(Ribbon)).ActiveTabMso);
+                Assert.Equal("TabAddIns", Ribbon.RibbonUI.ActiveTabMso);
             });
         }
 

@@ -67,7 +67,7 @@ namespace Host
 
         private string Snapshot()
         {
-            StringBuilder state = new StringBuilder(excel.ActiveWorkbook.Name + "|" + Sheet.Name);
+            StringBuilder state = new StringBuilder(excel.ActiveWorkbook.Name + "|" + Sheet.Name + "|" + ribbon.RibbonUI.Invalidations);
             foreach (RibbonGroup group in ribbon.Tabs.SelectMany(tab => tab.Groups))
             {
                 state.Append(group.Visible);
