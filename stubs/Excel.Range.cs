@@ -103,7 +103,7 @@ namespace Microsoft.Office.Interop.Excel
             {
                 if (Height == 1 && Width == 1)
                 {
-                    return Worksheet.cells.TryGetValue((Row, Column), out Worksheet.Cell cell) ? cell.Value : null;
+                    return First().Value;
                 }
                 object[,] values = (object[,])Array.CreateInstance(typeof(object), new[] { Height, Width }, new[] { 1, 1 });
                 foreach (KeyValuePair<(int Row, int Column), Worksheet.Cell> entry in Entries())
