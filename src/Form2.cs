@@ -110,6 +110,8 @@ namespace ExcelAddIn2
         {
             // 標記 Form2 不再顯示，並且將屬性設置為 false
             Globals.ThisAddIn.isForm2Open = false;
+            // The proxy window belongs to this window, so it closes with it and clears its flag.
+            formproxy?.Close();
         }
 
         private void button4_Click(object sender, EventArgs e)

@@ -49,7 +49,7 @@ namespace ExcelAddIn2
         /// Both licence checks always run, and the workbook-data check runs second, so its Grb or
         /// Erb call is the one applied last.
         /// </summary>
-        private async void Ribbon1_Load(object sender, RibbonUIEventArgs e)
+        private void Ribbon1_Load(object sender, RibbonUIEventArgs e)
         {
             #region licence check
             DNA.DNA_SetProperties("CDMPathName", ThisAddIn.LicPath);
@@ -82,9 +82,8 @@ namespace ExcelAddIn2
                 }
             }
             #endregion
-            // The template list is filled off the UI thread; the quick-add buttons below are set
-            // only after it finishes, because of the await.
-            await Task.Run(() => { LoadDropList(); });
+            // The template list is filled on the UI thread, which owns the ribbon's controls.
+            LoadDropList();
             Globals.Ribbons.Ribbon1.button3.Visible = Properties.Settings.Default.enableQuickAdds;
             Globals.Ribbons.Ribbon1.button4.Visible = Properties.Settings.Default.enableQuickAdds;
             Globals.Ribbons.Ribbon1.button7.Visible = Properties.Settings.Default.enableQuickAdds;
@@ -124,7 +123,7 @@ namespace ExcelAddIn2
 
         /// <summary>
         /// Toggles the drawing editor window. Excel input is turned off while it is open and turned
-        /// back on only when it is closed through this button.
+        /// back on when it closes, through this button or the window's own Closing handler.
         /// </summary>
         private void button6_Click(object sender, RibbonControlEventArgs e)
         {
@@ -167,7 +166,7 @@ namespace ExcelAddIn2
             Workbook activeWorkbook = Globals.ThisAddIn.Application.ActiveWorkbook;
             int newNumber = 1;
 
-            foreach (Worksheet worksheet in activeWorkbook.Sheets)
+            foreach (Worksheet worksheet in activeWorkbook.Worksheets)
             {
                 // 检查是否符合特定名称
                 if (worksheet.Name == "工程圖1" || worksheet.Name == "工程圖2" || worksheet.Name == "工程圖3")
@@ -211,7 +210,7 @@ namespace ExcelAddIn2
              
             Workbook activeWorkbook = Globals.ThisAddIn.Application.ActiveWorkbook;
             bool flag=false;
-            foreach (Worksheet sheet in activeWorkbook.Sheets)
+            foreach (Worksheet sheet in activeWorkbook.Worksheets)
             {
                 if (sheet.Name == "dimenprosettings")
                 {
@@ -280,9 +279,9 @@ namespace ExcelAddIn2
 
         /// <summary>
         /// Finds the last row of the numbered list that starts at NoCell. The walk goes down while
-        /// cells hold integer serials and collects them into dataList. It stops at the first empty
-        /// cell or at text that does not start with digits, such as "3-1". Offset never returns
-        /// null, so the loop ends only through a break.
+        /// cells hold integer serials and collects them into dataList. Text that starts with digits,
+        /// such as "3-1", is passed over; the walk stops at the first empty cell or at other text.
+        /// Offset never returns null, so the loop ends only through a break.
         /// </summary>
         public void GetLastRow(Range dimCell, Range NoCell, out int endRow, out List<int> dataList)
         {
@@ -306,7 +305,6 @@ namespace ExcelAddIn2
                     {
                         break;
                     }
-                    NoCell = NoCell.Offset[1, 0];
                 }
 
             }
@@ -444,9 +442,10 @@ namespace ExcelAddIn2
    
             Range en = Globals.ThisAddIn.Application.Cells[lastRow, NoCell.Column] as Range;
             int endNumber = Convert.ToInt32(en.Value);
-            // int.Parse throws on blank or non-numeric input, and a cancelled InputBox returns an
-            // empty string.
-            int count = int.Parse(Interaction.InputBox((Language.strings.lastserialnumber) + endNumber + Environment.NewLine + Language.strings.enterlastnumber, "", "", -1, -1)) - endNumber;
+            // Blank or non-numeric input, and a cancelled InputBox (an empty string), count as 0 and
+            // are refused below.
+            int.TryParse(Interaction.InputBox((Language.strings.lastserialnumber) + endNumber + Environment.NewLine + Language.strings.enterlastnumber, "", "", -1, -1), out int lastNumber);
+            int count = lastNumber - endNumber;
             // Accepted counts are 1 to 200 inclusive. Anything outside that range is refused
             // before any row is touched.
             if (count < 1)
@@ -503,7 +502,7 @@ namespace ExcelAddIn2
         private bool GetSettings()
         {
             InitialWorkbook = Globals.ThisAddIn.Application.ActiveWorkbook;
-            foreach (Excel.Worksheet sheet in InitialWorkbook.Sheets)
+            foreach (Excel.Worksheet sheet in InitialWorkbook.Worksheets)
             {
                 if (sheet.Name == "dimenprosettings")
                 {
@@ -799,7 +798,7 @@ namespace ExcelAddIn2
                 }
                 else if (input.Contains("+") || input.Contains("-"))
                 {
-                    if (input.EndsWith("%"))
+                    if (input.EndsWith("%") && strArray.Length > 2)
                     {
                         strArray[1] = strArray[1].Replace("%", "");
                         strArray[2] = strArray[2].Replace("%", "");
@@ -967,7 +966,7 @@ namespace ExcelAddIn2
 
             if (selectedItem != null)
             {
-                string filePath = selectedItem.Tag.ToString();
+                string filePath = selectedItem.Tag?.ToString();
 
                 // 如果路径不为空，执行相关操作
                 if (!string.IsNullOrEmpty(filePath))

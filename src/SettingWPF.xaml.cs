@@ -234,7 +234,7 @@ namespace ExcelAddIn2
                 Workbook theWorkbook = Globals.ThisAddIn.Application.ActiveWorkbook;
                 bool sheetExists = false;
 
-                foreach (Worksheet sheet in theWorkbook.Sheets)
+                foreach (Worksheet sheet in theWorkbook.Worksheets)
                 {
                     if (sheet.Name == "dimenprosettings")
                     {
@@ -261,19 +261,19 @@ namespace ExcelAddIn2
 
                     ExcelAddIn2.Properties.Settings.Default.ToleranceSetting = toleranceSetting;
                     btnNoSet.Content = dimenprosettings.Range["A2"].Value?.ToString().Replace("$", "");
-                    ExcelAddIn2.Properties.Settings.Default.NoCell = dimenprosettings.Range["A2"].Value?.ToString();
+                    ExcelAddIn2.Properties.Settings.Default.NoCell = dimenprosettings.Range["A2"].Value?.ToString() ?? "";
                     btnDimSet.Content = dimenprosettings.Range["A3"].Value?.ToString().Replace("$", "");
-                    ExcelAddIn2.Properties.Settings.Default.DimCell = dimenprosettings.Range["A3"].Value?.ToString();
+                    ExcelAddIn2.Properties.Settings.Default.DimCell = dimenprosettings.Range["A3"].Value?.ToString() ?? "";
                     btnToolSet.Content = dimenprosettings.Range["A4"].Value?.ToString().Replace("$", "");
-                    ExcelAddIn2.Properties.Settings.Default.ToolCell = dimenprosettings.Range["A4"].Value?.ToString();
+                    ExcelAddIn2.Properties.Settings.Default.ToolCell = dimenprosettings.Range["A4"].Value?.ToString() ?? "";
                     btnFirstMeasureSet.Content = dimenprosettings.Range["A5"].Value?.ToString().Replace("$", "");
-                    ExcelAddIn2.Properties.Settings.Default.StartCal = dimenprosettings.Range["A5"].Value?.ToString();
+                    ExcelAddIn2.Properties.Settings.Default.StartCal = dimenprosettings.Range["A5"].Value?.ToString() ?? "";
                     btnLastMeasureSet.Content = dimenprosettings.Range["A6"].Value?.ToString().Replace("$", "");
-                    ExcelAddIn2.Properties.Settings.Default.EndCal = dimenprosettings.Range["A6"].Value?.ToString();
+                    ExcelAddIn2.Properties.Settings.Default.EndCal = dimenprosettings.Range["A6"].Value?.ToString() ?? "";
                     btnUpper.Content = dimenprosettings.Range["A7"].Value?.ToString().Replace("$", "");
-                    ExcelAddIn2.Properties.Settings.Default.UpperCell = dimenprosettings.Range["A7"].Value?.ToString();
+                    ExcelAddIn2.Properties.Settings.Default.UpperCell = dimenprosettings.Range["A7"].Value?.ToString() ?? "";
                     btnLower.Content = dimenprosettings.Range["A8"].Value?.ToString().Replace("$", "");
-                    ExcelAddIn2.Properties.Settings.Default.LowerCell = dimenprosettings.Range["A8"].Value?.ToString();
+                    ExcelAddIn2.Properties.Settings.Default.LowerCell = dimenprosettings.Range["A8"].Value?.ToString() ?? "";
                     // A13 holds putDimension as written by CreateSettingsSheetAndWriteData. Only
                     // the text "False" clears it, so an empty A13 counts as enabled.
                     string myString = dimenprosettings.Range["A13"].Value?.ToString() ?? "";
@@ -407,7 +407,7 @@ namespace ExcelAddIn2
                 Workbook theWorkbook = Globals.ThisAddIn.Application.ActiveWorkbook;
                 bool sheetExists = false;
 
-                foreach (Worksheet sheet in theWorkbook.Sheets)
+                foreach (Worksheet sheet in theWorkbook.Worksheets)
                 {
                     if (sheet.Name == "dimenprosettings")
                     {

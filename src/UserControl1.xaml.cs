@@ -90,6 +90,8 @@ namespace ExcelAddIn2
                     if (pic.TopLeftCell.Address == Sheet.Range["A1"].Address)
                     {
                         pic.Select();
+                        // Protection is taken off for the rescale and put back after the copy.
+                        bool wasProtected = Sheet.ProtectContents;
                         Sheet.Unprotect("<sheet-password>");
                         Microsoft.Office.Interop.Excel.Shape originalShape = pic.ShapeRange.Item(1);
                         originalShape.Select();
@@ -102,6 +104,10 @@ namespace ExcelAddIn2
                         // The image is passed through the system clipboard, which overwrites the
                         // user's clipboard content and is cleared afterwards.
                         pic.Copy();
+                        if (wasProtected)
+                        {
+                            Sheet.Protect("<sheet-password>");
+                        }
 
                         BitmapSource clipboardImage = Clipboard.GetImage();
 
@@ -120,7 +126,7 @@ namespace ExcelAddIn2
 
             catch (Exception ex)
             {
-                Console.WriteLine(ex.Message);
+                MessageBox.Show(ex.Message);
             }
             finally
             {
@@ -145,7 +151,7 @@ namespace ExcelAddIn2
 
         public void loadStampsFromWorksheet()
         {
-            if (activeWorkbook.Sheets.Cast<Worksheet>().Any(sheet => sheet.Name == "DimenproDrawing1"))
+            if (activeWorkbook.Worksheets.Cast<Worksheet>().Any(sheet => sheet.Name == "DimenproDrawing1"))
             {
 
                 
@@ -427,7 +433,7 @@ namespace ExcelAddIn2
             double deltaX;
             double deltaY;
 
-            if (activeWorkbook.Sheets.Cast<Worksheet>().Any(sheet => sheet.Name == "DimenproDrawing1"))
+            if (activeWorkbook.Worksheets.Cast<Worksheet>().Any(sheet => sheet.Name == "DimenproDrawing1"))
             {
 
 

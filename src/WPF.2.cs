@@ -73,7 +73,11 @@ namespace ExcelAddIn2
                 BitmapEncoder enc = new PngBitmapEncoder();
                 enc.Frames.Add(BitmapFrame.Create(source));
                 enc.Save(outStream);
-                return new System.Drawing.Bitmap(outStream);
+                // The copy keeps its own pixels, so it outlives the stream.
+                using (System.Drawing.Bitmap streamBitmap = new System.Drawing.Bitmap(outStream))
+                {
+                    return new System.Drawing.Bitmap(streamBitmap);
+                }
             }
         }
 
@@ -227,20 +231,20 @@ namespace ExcelAddIn2
             string originalFileName = System.IO.Path.GetFileNameWithoutExtension(filePath);
             // For example, "part.pdf" is offered as "part_Numbered.pdf".
             saveFileDialog.FileName = originalFileName + "_Numbered" + System.IO.Path.GetExtension(filePath);
+            System.Runtime.InteropServices.Marshal.ReleaseComObject(fp);
+            System.Runtime.InteropServices.Marshal.ReleaseComObject(excelSheet);
             if (saveFileDialog.ShowDialog() == false)
             {
                 return;
             }
             ExportPDF(filePath, saveFileDialog);
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(fp);
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(excelSheet);
 
         }
         private void ExportPDF(string filePath,Microsoft.Win32.SaveFileDialog saveFileDialog)
         {
+                PdfDocument doc = new PdfDocument();
                 try
                 {
-                    PdfDocument doc = new PdfDocument();
                     //Load PDF
                     try
                     {
@@ -249,7 +253,10 @@ namespace ExcelAddIn2
                     }
                     catch (System.Exception ex)
                     {
+                        // Without the drawing there is nothing to export.
                         System.Windows.Forms.MessageBox.Show(ex.Message, strings.error, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                        doc.Close();
+                        return;
                     }
                     PdfStringFormat format = new PdfStringFormat();
                     PdfBrush brush = new PdfSolidBrush(System.Drawing.Color.Red);
@@ -349,6 +356,7 @@ namespace ExcelAddIn2
                 catch (System.Exception ex)
                 {
                     System.Windows.Forms.MessageBox.Show(ex.Message, strings.error, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                    doc.Close();
                 }          
         }
         public void UpdateNavigationButtons()

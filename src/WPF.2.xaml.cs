@@ -71,12 +71,16 @@ namespace ExcelAddIn2
                         {
 
                             // Stamp 1's row also holds the diameter in column E, so that row is
-                            // cleared as far as Z, while other rows only lose A:D.
+                            // cleared as far as Z, while other rows only lose A:D. The diameter
+                            // is then written back into E1 for the stamps that remain.
                             if (cordinateBase == 1)
                             {
                                 Excel.Range dr = stampsNumberingSheet.Range[$"A{row.ToString()}", $"Z{row.ToString()}"];
                                 dr.Delete(Type.Missing);
                                 Marshal.ReleaseComObject(dr);
+                                Marshal.ReleaseComObject(rng2);
+                                rng2 = stampsNumberingSheet.Cells[1, 5];
+                                rng2.Value2 = Properties.Settings.Default.stampDia;
                             }
                             else
                             {
@@ -97,8 +101,9 @@ namespace ExcelAddIn2
                                 rng1.Value = cordinateModified.ToString();
                                 Marshal.ReleaseComObject(rng1);
                             }
-                            Marshal.ReleaseComObject(rng);
                         }
+                        Marshal.ReleaseComObject(rng);
+                        Marshal.ReleaseComObject(rng2);
                     }
 
 

@@ -42,7 +42,7 @@ namespace ExcelAddIn2
             var ws = (Excel.Worksheet)InitialWorkbook.Worksheets["DimenproDrawing1"];
             int lastRow = (int)ws.Cells.SpecialCells(Excel.XlCellType.xlCellTypeLastCell, Type.Missing).Row;
 
-            for (int i = 1; i <= lastRow; ++i)
+            for (int i = lastRow; i >= 1; --i)
             {
                 var cellValue = (Excel.Range)ws.Cells[i, 1];
                 // Tag holds the next stamp number, so the last placed stamp is Tag - 1; every row

@@ -44,8 +44,6 @@ namespace ExcelAddIn2
                     Excel.Range valueHolderRange = valueHolder.Cells[1, 5];
                     valueHolderRange.Value = doubleValue * 2.0;
 
-                    Marshal.ReleaseComObject(valueHolderRange);
-                    Marshal.ReleaseComObject(valueHolder);
                     // The radius change drives the shift: going from 10 to 12 gives 2, so a
                     // balloon stored at (100, 50) moves to (98, 48). No change means no row is
                     // rewritten.
@@ -80,22 +78,20 @@ namespace ExcelAddIn2
                                 // the untouched first column.
                                 currentRange.Value2 = jsonData;
                                 Marshal.ReleaseComObject(currentRange);
-                                Marshal.ReleaseComObject(indexRange);
                             }
+                            Marshal.ReleaseComObject(indexRange);
 
 
                         }
-
-                        Marshal.ReleaseComObject(valueHolderRange);
-                        Marshal.ReleaseComObject(valueHolder);
+                        Marshal.ReleaseComObject(usedRange);
                     }
+                    Marshal.ReleaseComObject(valueHolderRange);
+                    Marshal.ReleaseComObject(valueHolder);
                 }
             }
-            catch
+            catch (Exception ex)
             {
-#pragma warning disable CS0642 // Possible mistaken empty statement
-                ;
-#pragma warning restore CS0642 // Possible mistaken empty statement
+                System.Windows.Forms.MessageBox.Show(ex.Message, ExcelAddIn2.Language.strings.error, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
             //Handle selection change
             if (stampsCanvas.Children.Count > 1)
@@ -155,7 +151,7 @@ namespace ExcelAddIn2
             var files = (string[])e.Data.GetData(System.Windows.DataFormats.FileDrop);
             var allowedExtensions = new string[] { ".pdf", ".png", ".jpg", ".jpeg", ".bmp", ".tiff" };
 
-            if (files.Length == 1 && allowedExtensions.Contains(System.IO.Path.GetExtension(files[0]).ToLower()))
+            if (files != null && files.Length == 1 && allowedExtensions.Contains(System.IO.Path.GetExtension(files[0]).ToLower()))
             {
                 e.Effects = System.Windows.DragDropEffects.Copy;
             }

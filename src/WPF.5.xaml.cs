@@ -82,12 +82,17 @@ namespace ExcelAddIn2
 				if (tempNumberInt > int.Parse(currentBalloonNumberBlock.Text) + 1)
 				{
 					Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
+					CurrentFunction.Text = "";
+					IsStamping = false;
 					MessageBox.Show(ExcelAddIn2.Language.strings.numberSequential);
 					return;
 				}
 
 				if (previousEntryNumber <= 0)
 				{
+					Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
+					CurrentFunction.Text = "";
+					IsStamping = false;
 					MessageBox.Show(ExcelAddIn2.Language.strings.insertednumbermesg);
 					return;
 				}

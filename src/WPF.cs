@@ -23,7 +23,7 @@ namespace ExcelAddIn2
         #region  CONSTRUCTOR
         private static WPF _instance;
         public static Excel.Workbook InitialWorkbook;
-        private readonly Excel.Worksheet sheet;
+        private Excel.Worksheet sheet;
 
         public static WPF Instance
         {
@@ -111,7 +111,7 @@ namespace ExcelAddIn2
         {
             InitialWorkbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
-            foreach (Excel.Worksheet sheet in InitialWorkbook.Sheets)
+            foreach (Excel.Worksheet sheet in InitialWorkbook.Worksheets)
             {
                 // The Contains check lets this run repeatedly without adding a sheet twice.
                 if (sheet.Name.StartsWith("DimenproDrawing") && !engineeringWorksheets.Contains(sheet))
@@ -129,7 +129,7 @@ namespace ExcelAddIn2
         {
             InitialWorkbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
-            foreach (Excel.Worksheet sheet in InitialWorkbook.Sheets)
+            foreach (Excel.Worksheet sheet in InitialWorkbook.Worksheets)
             {
                 if (sheet.Name.StartsWith("DimenproDrawing"))
                 {
@@ -154,9 +154,11 @@ namespace ExcelAddIn2
         public void LoadImageFromWorksheet(string worksheetName)
         {
             // Tải hình ảnh từ worksheet
-            if (InitialWorkbook.Sheets.Cast<Excel.Worksheet>().Any(sheet => sheet.Name == worksheetName))
+            if (InitialWorkbook.Worksheets.Cast<Excel.Worksheet>().Any(sheet => sheet.Name == worksheetName))
             {
                 Excel.Worksheet dytsheet = (Excel.Worksheet)InitialWorkbook.Sheets[worksheetName];
+                // The drawing sheet on show is the one that Button_Click pastes into.
+                sheet = dytsheet;
                 foreach (Excel.Picture picture in dytsheet.Pictures() as Excel.Pictures)
                 {
                     // Only a picture anchored at A1 is treated as the drawing. Each other picture
@@ -166,6 +168,8 @@ namespace ExcelAddIn2
                     {
 
                         picture.Select();
+                        // Protection is taken off for the rescale and put back after the copy.
+                        bool wasProtected = dytsheet.ProtectContents;
                         dytsheet.Unprotect("63100061");
 
                         Excel.Shape frame = picture.ShapeRange.Item(1);
@@ -181,6 +185,10 @@ namespace ExcelAddIn2
                         // Sao chép hình ảnh ra Clipboard
 
                         picture.Copy(); // Sao chép hình ảnh
+                        if (wasProtected)
+                        {
+                            dytsheet.Protect("63100061");
+                        }
 
                         // Hiển thị hình ảnh trong WPF Image control
 
@@ -331,7 +339,7 @@ namespace ExcelAddIn2
 
         public void loadStampsFromWorksheet()
         {
-            if (InitialWorkbook.Sheets.Cast<Excel.Worksheet>().Any(sheet => sheet.Name == "DimenproDrawing1"))
+            if (InitialWorkbook.Worksheets.Cast<Excel.Worksheet>().Any(sheet => sheet.Name == "DimenproDrawing1"))
             {
                 // Load stamps
                 Excel.Worksheet _dytsheet = (Excel.Worksheet)InitialWorkbook.Sheets["DimenproDrawing1"];

@@ -44,7 +44,7 @@ namespace ExcelAddIn2
         {
             MatrixTransform renderTransform = this.myCanvas.RenderTransform as MatrixTransform;
 
-            renderTransform.Matrix.Scale(1, 1);
+            renderTransform.Matrix = Matrix.Identity;
         }
 
         private void Button_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
@@ -106,7 +106,7 @@ namespace ExcelAddIn2
             if (e.RightButton == MouseButtonState.Pressed)
             {
                 var element = this.stampsCanvas.InputHitTest(e.GetPosition(this.stampsCanvas)) as UIElement;
-                var stackPanel = VisualTreeHelper.GetParent(element) as StackPanel;
+                var stackPanel = element == null ? null : VisualTreeHelper.GetParent(element) as StackPanel;
                 if (element != null && stackPanel != null)
                 {
                     // Find and modify the existing elements
@@ -182,10 +182,6 @@ namespace ExcelAddIn2
                 Microsoft.Office.Interop.Excel.Worksheet tempSheet = null;
 
                 filePath = openFileDialog.FileName;
-                // Only DimenproDrawing1 survives, so its markup rows are kept. Pages 2 and 3 are
-                // rebuilt from the new file. This runs before the page count is known, so a file
-                // over 3 pages still leaves those two sheets removed.
-                DeleteSheetsIfExist("DimenproDrawing2", "DimenproDrawing3"); // Delete engineering sheets if present
 
 
                 // Load a PDF file
@@ -196,8 +192,12 @@ namespace ExcelAddIn2
                 {
                     MessageBox.Show(ExcelAddIn2.Language.strings.threepdfsupported, ExcelAddIn2.Language.strings.error);
                     System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
+                    document.Dispose();
                     return;
                 }
+                // Only DimenproDrawing1 survives, so its markup rows are kept. Pages 2 and 3 are
+                // rebuilt from the new file, once it is known to have at most 3 pages.
+                DeleteSheetsIfExist("DimenproDrawing2", "DimenproDrawing3"); // Delete engineering sheets if present
 
                 // Loop through each page and save it as an image
                 for (int i = 1; i <= pageCount; i++)
@@ -333,8 +333,10 @@ namespace ExcelAddIn2
                         sheet.Application.DisplayAlerts = true;
                     }
                 }
-                catch (COMException) // Sheet doesn't exist, do nothing
-                {}
+                catch (COMException) // Sheet doesn't exist or can't be deleted: alerts back on
+                {
+                    wb.Application.DisplayAlerts = true;
+                }
             }
         }
 

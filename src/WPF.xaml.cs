@@ -43,7 +43,7 @@ namespace ExcelAddIn2
 
                 Vector diff = currentPoint - startPoint;
                 // The move applies only when the hit element's parent is a StackPanel.
-                var parentContainer = VisualTreeHelper.GetParent(stampsCanvas.InputHitTest(e.GetPosition(stampsCanvas)) as UIElement) as StackPanel;
+                var parentContainer = (stampsCanvas.InputHitTest(e.GetPosition(stampsCanvas)) is UIElement hit ? VisualTreeHelper.GetParent(hit) : null) as StackPanel;
 
                 if (parentContainer != null)
                 {
@@ -58,7 +58,7 @@ namespace ExcelAddIn2
             }
             if (e.RightButton == MouseButtonState.Released && _elementToDrag)
             {
-                var rightparentContainer = VisualTreeHelper.GetParent(stampsCanvas.InputHitTest(e.GetPosition(stampsCanvas)) as UIElement) as StackPanel;
+                var rightparentContainer = (stampsCanvas.InputHitTest(e.GetPosition(stampsCanvas)) is UIElement rightHit ? VisualTreeHelper.GetParent(rightHit) : null) as StackPanel;
                 // The flag is cleared before the write, so the release is handled once even when
                 // no balloon is hit.
                 _elementToDrag = false;

@@ -103,6 +103,7 @@ namespace ExcelAddIn2
                 }
             }
             System.IO.File.WriteAllLines(toolfilePath, lines); 
+            originalItems = new System.Collections.Generic.List<string>(lines);
         }
 
         private void FilterTextBox_TextChanged(object sender, EventArgs e)

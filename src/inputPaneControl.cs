@@ -169,8 +169,8 @@ namespace ExcelAddIn2
                             if (isMerged)
                             {
                                 // Value2 of a merged range is a 1-based 2D array, and the content
-                                // sits in its top-left element [1, 1].
-                                selectionValue = ((object[,])selection.Value2)[1, 1].ToString();
+                                // sits in its top-left element [1, 1], null when it is empty.
+                                selectionValue = Convert.ToString(((object[,])selection.Value2)[1, 1]);
                             }
                             else
                             {
@@ -186,8 +186,8 @@ namespace ExcelAddIn2
                                 tabControl1.SelectedIndex = 1;
 
                                 // FindString returns -1 when no item starts with this character,
-                                // which leaves the combo box unselected.
-                                comboBox4.SelectedIndex = comboBox4.FindString(selectionValue[1].ToString());   //letter of tolerance
+                                // which leaves the combo box unselected, as a lone "Æ" does.
+                                comboBox4.SelectedIndex = selectionValue.Length > 1 ? comboBox4.FindString(selectionValue[1].ToString()) : -1;   //letter of tolerance
                                 // Trim removes braces only at the ends, and the Replace calls
                                 // strip the markers. For example, "{h|0.1|-0.2}" becomes
                                 // "h|0.1|-0.2".
@@ -205,10 +205,10 @@ namespace ExcelAddIn2
                                 textBox7.Text = valueTolerances.Length > 4 ? valueTolerances[4] : "";
 
                                 // A trailing Æ ends up in the last split part. It is stripped from
-                                // textBox7 and appended to textBox3.
+                                // textBox7 and appended to textBox3, once.
                                 if (selectionValue.EndsWith("Æ"))
                                 {
-                                    textBox3.Text += "Æ";
+                                    textBox3.Text = textBox3.Text.Replace("Æ", "") + "Æ";
                                     textBox7.Text = textBox7.Text.Replace("Æ", "");
                                 }
                                 else
@@ -229,7 +229,7 @@ namespace ExcelAddIn2
 
                                 // Convert.ToString turns a null value into an empty string, so an
                                 // empty note cell still works with Replace.
-                                valueSecondCell = Convert.ToString(secondCell.get_Value(Type.Missing));
+                                valueSecondCell = Convert.ToString(isMerged ? ((object[,])secondCell.Value2)[1, 1] : secondCell.get_Value(Type.Missing));
 
                                 textBox1.Text = selectionValue;
                                 // Line breaks in the note show as "/" in the single-line box.
@@ -255,7 +255,7 @@ namespace ExcelAddIn2
                         {
                             if (isMerged)
                             {
-                                selectionValue = ((object[,])selection.Value2)[1, 1].ToString();
+                                selectionValue = Convert.ToString(((object[,])selection.Value2)[1, 1]);
                             }
                             else
                             {
@@ -268,7 +268,7 @@ namespace ExcelAddIn2
                                 textBox2.Text = "";
                                 tabControl1.SelectedIndex = 1;
 
-                                comboBox4.SelectedIndex = comboBox4.FindString(selectionValue[1].ToString());   //letter of tolerance
+                                comboBox4.SelectedIndex = selectionValue.Length > 1 ? comboBox4.FindString(selectionValue[1].ToString()) : -1;   //letter of tolerance
                                 selectionValue = selectionValue.Trim('{', '}').Replace("~", "")
                                     .Replace("`", "").Replace("_", "").Replace("}", "");                //all symbols except tolerance bands
 
@@ -281,7 +281,7 @@ namespace ExcelAddIn2
 
                                 if (selectionValue.EndsWith("Æ"))
                                 {
-                                    textBox3.Text += "Æ";
+                                    textBox3.Text = textBox3.Text.Replace("Æ", "") + "Æ";
                                     textBox7.Text = textBox7.Text.Replace("Æ", "");
                                 }
                                 else

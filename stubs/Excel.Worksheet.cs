@@ -71,8 +71,16 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
+        public bool ProtectContents { get; private set; }
+
+        public void Protect(object Password = null)
+        {
+            ProtectContents = true;
+        }
+
         public void Unprotect(object Password = null)
         {
+            ProtectContents = false;
         }
 
         /// <summary>

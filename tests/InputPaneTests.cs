@@ -120,6 +120,11 @@ namespace ExcelAddIn2.Tests
                 Assert.Equal(1, Tabs(pane).SelectedIndex);
                 Assert.Equal(new[] { "h", "0.1", "-0.2", "", "" }, new[] { "comboBox4", "textBox4", "textBox5", "textBox6", "textBox7" }.Select(box => Text(pane, box)));
 
+                // A lone marker is a tolerance without bands, so B5's bands are cleared.
+                excel.Range["B2"].Value = "Æ";
+                excel.Range["B2"].Select();
+                Assert.Equal(new[] { "", "", "Æ" }, new[] { "textBox4", "textBox5", "textBox3" }.Select(box => Text(pane, box)));
+
                 excel.Range["B3"].Select();
                 excel.Range["E3"].Select();
                 Assert.Equal(new[] { "", "" }, new[] { Text(pane, "textBox1"), Text(pane, "textBox2") });

@@ -119,6 +119,16 @@ namespace ExcelAddIn2.Tests
                 proxy = Application.OpenForms.OfType<FormProxy>().Single();
                 Click(form, "btnProxy");
                 Assert.True(proxy.IsDisposed);
+
+                // The proxy window closes with its licence window, and a new licence window opens
+                // a new one.
+                Click(form, "btnProxy");
+                proxy = Application.OpenForms.OfType<FormProxy>().Single();
+                Globals.Ribbons.Ribbon1.button9.PerformClick();
+                Assert.True(proxy.IsDisposed);
+                Globals.Ribbons.Ribbon1.button9.PerformClick();
+                Click(Application.OpenForms.OfType<Form2>().Single(), "btnProxy");
+                Assert.False(Application.OpenForms.OfType<FormProxy>().Single().IsDisposed);
             });
         }
     }

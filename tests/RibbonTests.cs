@@ -48,6 +48,10 @@ namespace ExcelAddIn2.Tests
                 Assert.Equal("Report2", excel.ActiveWorkbook.Name);
                 Assert.Equal(0, Ribbon.dropDown1.SelectedItemIndex);
                 Assert.Equal("TabAddIns", Ribbon.RibbonUI.ActiveTabMso);
+
+                // The blank first entry opens nothing.
+                Ribbon.dropDown1.PerformSelect(0);
+                Assert.Equal("Report2", excel.ActiveWorkbook.Name);
             });
         }
 
@@ -73,6 +77,23 @@ namespace ExcelAddIn2.Tests
                 excel.Range["A9"].Select();
                 Ribbon.button3.PerformClick();
                 Assert.Null(excel.Range["A8"].Value);
+            });
+        }
+
+        [Fact]
+        public void AListEndsAtTheEmptyRowAfterAHyphenatedSerial()
+        {
+            AddIn.Run(() =>
+            {
+                object[][] rows = AddIn.List(3);
+                rows[3] = new object[] { "2-1", 25 };
+                Excel.Application excel = AddIn.Start(rows);
+
+                excel.Range["B2"].Select();
+                Ribbon.button3.PerformClick();
+
+                Assert.Equal(new object[] { 10, 10, 20, 25, null }, AddIn.Column(excel, "B", 2, 6));
+                Assert.Null(excel.Range["A6"].Value);
             });
         }
 

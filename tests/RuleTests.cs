@@ -20,6 +20,7 @@ namespace ExcelAddIn2.Tests
         [InlineData("10 Max", 10.0, 0.0)]
         [InlineData("10 Min", null, 10.0)]
         [InlineData("100 ±5%", 105.0, 95.0)]
+        [InlineData("100 +5%", null, null)]
         [InlineData("abc", null, null)]
         [InlineData("-1 +0.1 -0.2", null, null)]
         public void ParseToleranceGivesTheLimits(string dimension, double? upper, double? lower)
