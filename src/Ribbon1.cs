@@ -415,8 +415,8 @@ namespace ExcelAddIn2
             for (int i = startRow; i < endRow; i++)
             {
                 Excel.Range targetCell = Globals.ThisAddIn.Application.Cells[i, NoCell.Column];
-                int SerialiNum = Convert.ToInt32(targetCell.Value);
-                targetCell.Value = (SerialiNum-1);
+                int serialNumber = Convert.ToInt32(targetCell.Value);
+                targetCell.Value = (serialNumber-1);
                 Marshal.ReleaseComObject(targetCell);
             }
 
@@ -440,11 +440,11 @@ namespace ExcelAddIn2
             Range NoCell = Globals.ThisAddIn.Application.Range[Properties.Settings.Default.NoCell];
             GetLastRow(dimCell, NoCell, out int lastRow, out List<int> dataList);
    
-            Range en = Globals.ThisAddIn.Application.Cells[lastRow, NoCell.Column] as Range;
-            int endNumber = Convert.ToInt32(en.Value);
+            Range lastSerialCell = Globals.ThisAddIn.Application.Cells[lastRow, NoCell.Column] as Range;
+            int endNumber = Convert.ToInt32(lastSerialCell.Value);
             // Blank or non-numeric input, and a cancelled InputBox (an empty string), count as 0 and
             // are refused below.
-            int.TryParse(Interaction.InputBox((Language.strings.lastserialnumber) + endNumber + Environment.NewLine + Language.strings.enterlastnumber, "", "", -1, -1), out int lastNumber);
+            int.TryParse(Interaction.InputBox(Language.strings.lastserialnumber + endNumber + Environment.NewLine + Language.strings.enterlastnumber, "", "", -1, -1), out int lastNumber);
             int count = lastNumber - endNumber;
             // Accepted counts are 1 to 200 inclusive. Anything outside that range is refused
             // before any row is touched.
@@ -473,8 +473,8 @@ namespace ExcelAddIn2
                 targetarea.Insert(XlInsertShiftDirection.xlShiftDown);
                 Excel.Range cell = worksheet.Range[$"A{lastRow + 1}"];
                
-                int SerialiNum = Convert.ToInt32(cell.Value2);
-                cell.Value2 = SerialiNum + 1;
+                int serialNumber = Convert.ToInt32(cell.Value2);
+                cell.Value2 = serialNumber + 1;
                 Marshal.ReleaseComObject(cell);
 
 
@@ -576,7 +576,7 @@ namespace ExcelAddIn2
                     }
                     if (strTemp != null)
                     {
-                        var (upper, lower) = ParseTolerance(strTemp.ToString());
+                        var (upper, lower) = ParseTolerance(strTemp);
                         Range xRange;
                         // When the upper and lower columns are the same column, the lower limit
                         // goes one row below the upper. The limits are still used for colouring
@@ -605,7 +605,7 @@ namespace ExcelAddIn2
                         
                         foreach (Range cell in range1.Cells)
                         {
-                            for (int octane = 1; octane <= cell.Columns.Count; octane++)
+                            for (int column = 1; column <= cell.Columns.Count; column++)
                             {
                                 HighlightOutOfRangeCells(upper, lower, cell);
 
@@ -630,7 +630,7 @@ namespace ExcelAddIn2
             Marshal.ReleaseComObject(NoCell);
             Marshal.ReleaseComObject(startRange);
             Marshal.ReleaseComObject(lowerCell);
-            System.Windows.Forms.MessageBox.Show(@Language.strings.calculationcompleted, @Language.strings.SystemMsg, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+            System.Windows.Forms.MessageBox.Show(Language.strings.calculationcompleted, Language.strings.SystemMsg, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
 
         }
 

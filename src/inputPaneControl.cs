@@ -131,16 +131,16 @@ namespace ExcelAddIn2
         private void SheetSelectionChange()
         {
             //use corner cell from settings
-            Microsoft.Office.Interop.Excel.Range CybeviaCell = Globals.ThisAddIn.Application.Range[ExcelAddIn2.Properties.Settings.Default.DimCell];
+            Microsoft.Office.Interop.Excel.Range dimCell = Globals.ThisAddIn.Application.Range[ExcelAddIn2.Properties.Settings.Default.DimCell];
             Microsoft.Office.Interop.Excel.Range NoCell = Globals.ThisAddIn.Application.Range[ExcelAddIn2.Properties.Settings.Default.NoCell];
             // Sets endRow, the last data row that the bounds check below accepts, and refreshes
             // dataList.
-            Globals.Ribbons.Ribbon1.GetLastRow(CybeviaCell, NoCell, out endRow, out dataList);
+            Globals.Ribbons.Ribbon1.GetLastRow(dimCell, NoCell, out endRow, out dataList);
             Range currentSelectedCell = Globals.ThisAddIn.Application.ActiveCell;
             // The column must equal the corner cell's column, so a cell to the right of the
             // dimension column never loads.
-            if (currentSelectedCell.Row >= CybeviaCell.Row && currentSelectedCell.Row <= endRow &&
-                currentSelectedCell.Column >= CybeviaCell.Column && currentSelectedCell.Column == CybeviaCell.Column)
+            if (currentSelectedCell.Row >= dimCell.Row && currentSelectedCell.Row <= endRow &&
+                currentSelectedCell.Column >= dimCell.Column && currentSelectedCell.Column == dimCell.Column)
             {
                 // Any error inside this block is ignored, and the fields keep whatever was set
                 // before the failure.
