@@ -82,29 +82,29 @@ namespace ExcelAddIn2
             Globals.ThisAddIn.Application.Interactive = true;
             WindowState = System.Windows.WindowState.Minimized;
 
-            Microsoft.Office.Interop.Excel.Range MetCol = null;
+            Microsoft.Office.Interop.Excel.Range pickedCell = null;
 
             do
             {
                 // Type 8 makes the InputBox return a Range. Cancel returns a non-Range value, so
                 // the "as" cast yields null and ends the loop. The default text is the address
                 // already stored under settingName.
-                MetCol = Globals.ThisAddIn.Application.InputBox(ExcelAddIn2.Language.strings.ChooseCell, ExcelAddIn2.Language.strings.ChooseCellContent,
+                pickedCell = Globals.ThisAddIn.Application.InputBox(ExcelAddIn2.Language.strings.ChooseCell, ExcelAddIn2.Language.strings.ChooseCellContent,
                     ExcelAddIn2.Properties.Settings.Default[settingName], Type.Missing, Type.Missing, Type.Missing,
                     Type.Missing, 8) as Excel.Range;
-                if (MetCol != null && MetCol.Cells.Count > 1)
+                if (pickedCell != null && pickedCell.Cells.Count > 1)
                 {
                     System.Windows.Forms.MessageBox.Show(null, ExcelAddIn2.Language.strings.ChooseSingleCell, "Warning",
                         System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning,
                         System.Windows.Forms.MessageBoxDefaultButton.Button1);
                 }
-            } while (MetCol != null && MetCol.Cells.Count > 1);
+            } while (pickedCell != null && pickedCell.Cells.Count > 1);
 
-            if (MetCol != null)
+            if (pickedCell != null)
             {
                 // get_Address with default arguments gives an absolute A1 address, e.g. "$B$3".
                 // The button shows it with "$" removed, as "B3".
-                ExcelAddIn2.Properties.Settings.Default[settingName] = (MetCol
+                ExcelAddIn2.Properties.Settings.Default[settingName] = (pickedCell
                     .get_Address(Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing))
                     .ToString();
                 button.Content = ExcelAddIn2.Properties.Settings.Default[settingName].ToString().Replace("$", "");
@@ -276,8 +276,8 @@ namespace ExcelAddIn2
                     ExcelAddIn2.Properties.Settings.Default.LowerCell = dimenprosettings.Range["A8"].Value?.ToString() ?? "";
                     // A13 holds putDimension as written by CreateSettingsSheetAndWriteData. Only
                     // the text "False" clears it, so an empty A13 counts as enabled.
-                    string myString = dimenprosettings.Range["A13"].Value?.ToString() ?? "";
-                    if (myString == null || myString == "False")
+                    string putDimensionText = dimenprosettings.Range["A13"].Value?.ToString() ?? "";
+                    if (putDimensionText == null || putDimensionText == "False")
                     {
                         ChkPutUL.IsChecked = false;
                         ExcelAddIn2.Properties.Settings.Default.putDimension = false;
