@@ -71,13 +71,13 @@ namespace ExcelAddIn2
 
         public void getPic(string wsname)
         {
-            Worksheet Sheet = null;
+            Worksheet drawingSheet = null;
             Pictures pics = null;
 
             try
             {
-                Sheet = activeWorkbook.Worksheets[wsname];
-                pics = Sheet.Pictures(Type.Missing) as Pictures;
+                drawingSheet = activeWorkbook.Worksheets[wsname];
+                pics = drawingSheet.Pictures(Type.Missing) as Pictures;
                 if (pics == null)
                 {
                     return;
@@ -87,12 +87,12 @@ namespace ExcelAddIn2
                 {
                     // Only the first picture anchored at A1 is shown, and any other pictures on
                     // the sheet are ignored.
-                    if (pic.TopLeftCell.Address == Sheet.Range["A1"].Address)
+                    if (pic.TopLeftCell.Address == drawingSheet.Range["A1"].Address)
                     {
                         pic.Select();
                         // Protection is taken off for the rescale and put back after the copy.
-                        bool wasProtected = Sheet.ProtectContents;
-                        Sheet.Unprotect("<sheet-password>");
+                        bool wasProtected = drawingSheet.ProtectContents;
+                        drawingSheet.Unprotect("<sheet-password>");
                         Microsoft.Office.Interop.Excel.Shape originalShape = pic.ShapeRange.Item(1);
                         originalShape.Select();
                         // Unlocking the aspect ratio and rescaling to 1 relative to the original
@@ -106,7 +106,7 @@ namespace ExcelAddIn2
                         pic.Copy();
                         if (wasProtected)
                         {
-                            Sheet.Protect("<sheet-password>");
+                            drawingSheet.Protect("<sheet-password>");
                         }
 
                         BitmapSource clipboardImage = Clipboard.GetImage();
@@ -139,10 +139,10 @@ namespace ExcelAddIn2
                     pics = null;
                 }
 
-                if (Sheet != null)
+                if (drawingSheet != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(Sheet);
-                    Sheet = null;
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(drawingSheet);
+                    drawingSheet = null;
                 }
             }
         
@@ -155,12 +155,12 @@ namespace ExcelAddIn2
             {
 
                 
-                Worksheet pinWorksheet = activeWorkbook.Sheets["DimenproDrawing1"];
-                Range usedRange = pinWorksheet.UsedRange;
+                Worksheet drawingSheet = activeWorkbook.Sheets["DimenproDrawing1"];
+                Range usedRange = drawingSheet.UsedRange;
 
-                if (usedRange.Count > 1 && pinWorksheet != null)
+                if (usedRange.Count > 1 && drawingSheet != null)
                 {
-                    Range stampDiaCell = pinWorksheet.Cells[1, 5];
+                    Range stampDiaCell = drawingSheet.Cells[1, 5];
                     double stampDia =double.Parse(stampDiaCell.Value2.ToString());
 
                     // The diameter is saved to settings, so it persists between sessions.
@@ -170,23 +170,23 @@ namespace ExcelAddIn2
 
                     for (int i = 1; i <= usedRange.Rows.Count; i++)
                     {
-                        Range cell = pinWorksheet.Cells[i, 4];
+                        Range cell = drawingSheet.Cells[i, 4];
                         // Column D is compared with the 0-based page index. Every row in the used
                         // range must have a number in D, or parsing throws.
                         if (int.Parse(cell.Value2.ToString()) == currentWorksheetIndex)
                         {
-                            Range valueRange = pinWorksheet.Range[pinWorksheet.Cells[i, 1], pinWorksheet.Cells[i, 3]];
+                            Range valueRange = drawingSheet.Range[drawingSheet.Cells[i, 1], drawingSheet.Cells[i, 3]];
                             // Value2 of a multi-cell range is a 1-based two-dimensional array,
                             // hence the [1, x] indexing.
                             object[,] values = valueRange.Value2;
 
-                            string num1 = values[1, 1].ToString();
-                            string num2 = values[1, 2].ToString();
-                            string num3 = values[1, 3].ToString();
+                            string numberText = values[1, 1].ToString();
+                            string xText = values[1, 2].ToString();
+                            string yText = values[1, 3].ToString();
 
-                            int number = int.Parse(num1);
-                            double positionX = double.Parse(num2);
-                            double positionY = double.Parse(num3);
+                            int number = int.Parse(numberText);
+                            double positionX = double.Parse(xText);
+                            double positionY = double.Parse(yText);
 
                             StackPanel stamp = CreateNumberedStamp(number, stampDia);
                             newCanvas.Children.Add(stamp);
@@ -254,7 +254,7 @@ namespace ExcelAddIn2
                 // selected row. A setting that is too short, or an empty cell there, throws, and
                 // the catch leaves the box unchanged.
                 char column = Properties.Settings.Default.NoCell.ToString()[1];
-                Range usedCell = (Range)target.Worksheet.Range[$"{column}{target.Row}"];
+                Range usedCell = target.Worksheet.Range[$"{column}{target.Row}"];
                 getNumber.Text = usedCell.Value2.ToString();
                 getNumber_KeyDown();
 
@@ -437,7 +437,7 @@ namespace ExcelAddIn2
             {
 
 
-                Worksheet pinWorksheet = activeWorkbook.Sheets["DimenproDrawing1"];
+                Worksheet drawingSheet = activeWorkbook.Sheets["DimenproDrawing1"];
                 string balloonNumberNow = getNumber.Text;
                 string pattern = @"(\d+)"; // Match one or more digits
                 int balloonNumber = 0;
@@ -460,42 +460,41 @@ namespace ExcelAddIn2
 
                 double newCanvasXNow = 0;
                 double newCanvasYNow = 0;
-                int targetWsName = 0;
-                string[] arr = new string[] { "A", "B", "C", "D" };
-                foreach (var letter in arr) {
+                int targetPage = 0;
+                string[] columnLetters = new string[] { "A", "B", "C", "D" };
+                foreach (var letter in columnLetters) {
 
                     // The balloon number doubles as the data-sheet row. Row n holds balloon n,
                     // with its X in column B, its Y in column C and its 0-based page index in
                     // column D.
-                    string stringValue = pinWorksheet.Range[letter+balloonNumber.ToString()].Value?.ToString();
+                    string stringValue = drawingSheet.Range[letter+balloonNumber.ToString()].Value?.ToString();
 
                     if (letter == "B") newCanvasXNow = Convert.ToDouble(stringValue);
                     else if (letter == "C") newCanvasYNow = Convert.ToDouble(stringValue);
-                    else if (letter == "D") targetWsName = int.Parse(stringValue);
+                    else if (letter == "D") targetPage = int.Parse(stringValue);
 
                     
                 }
 
-                Range stampDiaCell = (Range)pinWorksheet.Range["E1"];
+                Range stampDiaCell = drawingSheet.Range["E1"];
                 // E1 holds the stamp diameter, and halving it gives the radius. Adding the radius
                 // to the stored top-left X/Y aims at the stamp's centre. For example, a diameter
                 // of 30 shifts the target by 15 on each axis.
-                double stampDia = double.Parse(stampDiaCell.Value2.ToString()) / 2;
+                double stampRadius = double.Parse(stampDiaCell.Value2.ToString()) / 2;
 
 
 
-                newCanvasXNow += stampDia;
-                newCanvasYNow += stampDia;
+                newCanvasXNow += stampRadius;
+                newCanvasYNow += stampRadius;
                 // The page is switched before the offset is computed and before the highlight loop
                 // runs, so that loop sees the target page's stamps. PageChange does nothing when
                 // the target is already the current page.
-                PageChange(targetWsName);
+                PageChange(targetPage);
 
-                var matri = ((MatrixTransform)Canvas.RenderTransform).Matrix;
+                var matrix = ((MatrixTransform)Canvas.RenderTransform).Matrix;
                 // Wheel zoom scales both axes by the same factor, so the mean of M11 and M22 is
                 // that factor.
-                var scale1 = (matri.M11 + matri.M22) / 2;
-                var scale2 = (matri.M11 + matri.M22) / 2;
+                var scale = (matrix.M11 + matrix.M22) / 2;
                 var offsetXNow = ((MatrixTransform)Canvas.RenderTransform).Matrix.OffsetX;
                 var offsetYNow = ((MatrixTransform)Canvas.RenderTransform).Matrix.OffsetY;
                 var screenWidth = myGrid.Width;
@@ -503,12 +502,12 @@ namespace ExcelAddIn2
                 // This converts the centre of the grid into untransformed canvas units: (half
                 // width - offset) / scale. For example, with a width of 800, an offset of 100 and
                 // a scale of 2, the result is (400 - 100) / 2 = 150.
-                var actualXNow= ((screenWidth/2) - offsetXNow)/ scale1 ;
-                var actualYNow = ((screenHeight / 2) - offsetYNow) / scale1;
+                var actualXNow= ((screenWidth/2) - offsetXNow)/ scale ;
+                var actualYNow = ((screenHeight / 2) - offsetYNow) / scale;
                  deltaX = actualXNow - newCanvasXNow;
                  // Placing newCanvas at centre minus target puts the balloon at the centre. The
                  // extra 100 / scale moves it a further 100 screen pixels up at any zoom level.
-                 deltaY = (actualYNow - newCanvasYNow) - 100 / scale2 ;
+                 deltaY = (actualYNow - newCanvasYNow) - 100 / scale ;
                
                 Marshal.ReleaseComObject(stampDiaCell);
 
