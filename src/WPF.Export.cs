@@ -19,8 +19,6 @@ using ExcelAddIn2.Language;
 using System.Windows.Media.Media3D;
 using PdfDocument = Spire.Pdf.PdfDocument;
 using WpfColor = System.Windows.Media.Color;
-using DrawingColor_1 = System.Drawing.Color;
-using DrawingColor = System.Windows.Media.Color;
 using DrawingSize = System.Drawing.SizeF;
 using PdfBrush = Spire.Pdf.Graphics.PdfBrush;
 using PdfPen = Spire.Pdf.Graphics.PdfPen;
@@ -278,7 +276,7 @@ namespace ExcelAddIn2
                         // The outline is 5% of the stored diameter, so a diameter of 10 gives a
                         // 0.5 pen.
                         float lineWidth = System.Convert.ToSingle(0.05 * stampDia);
-                        PdfPen p2 = new PdfPen(System.Drawing.Color.Red, lineWidth);
+                        PdfPen stampPen = new PdfPen(System.Drawing.Color.Red, lineWidth);
                         //遍历所有页进行印章的输出
                         for(int p =0;p<doc.Pages.Count;p++)
                         {
@@ -305,23 +303,23 @@ namespace ExcelAddIn2
                             // file is saved.
                             for (int i = stampNumber; i <= usedRange.Rows.Count; i++)
                             {
-                                dynamic pagenum = excelSheet.Cells[i, 4];
-                                if (int.Parse(pagenum.Value2.ToString()) != p)
+                                dynamic pageCell = excelSheet.Cells[i, 4];
+                                if (int.Parse(pageCell.Value2.ToString()) != p)
                                 {
-                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(pagenum);
+                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(pageCell);
                                     continue;
                                 }
                                 // Each row holds the balloon number in column 1, x in column 2 and
                                 // y in column 3.
-                                dynamic Range = excelSheet.Range[excelSheet.Cells[i, 1], excelSheet.Cells[i, 3]];
-                                dynamic values = Range.Value2;
+                                dynamic stampRange = excelSheet.Range[excelSheet.Cells[i, 1], excelSheet.Cells[i, 3]];
+                                dynamic values = stampRange.Value2;
                                 string number = values[1, 1].ToString();
                                 stampNumber = int.Parse(number);
                                 string valuex = values[1, 2].ToString();
                                 string valuey = values[1, 3].ToString();
                                 float x = float.Parse(valuex) * scaleX;
                                 float y = float.Parse(valuey) * scaleY;
-                                page.Canvas.DrawEllipse(p2, x, y, stampDia, stampDia);
+                                page.Canvas.DrawEllipse(stampPen, x, y, stampDia, stampDia);
                                 double fs = 1.5;
                                 if (number.Length<3)
                                 {
@@ -334,14 +332,14 @@ namespace ExcelAddIn2
                                 // Font size shrinks with digit count so the number stays inside
                                 // the circle: with stampDia 20, one or two digits give 1 + 20/1.5
                                 // ≈ 14.3 and three or more give 1 + 20/2.1 ≈ 10.5.
-                                PdfFont fontb = new PdfFont(PdfFontFamily.Helvetica, 1 + (float)(stampDia / fs));
+                                PdfFont font = new PdfFont(PdfFontFamily.Helvetica, 1 + (float)(stampDia / fs));
                                 // The string format centres both ways, so the anchor is the circle
                                 // centre, half a diameter from the top-left corner passed to
                                 // DrawEllipse.
-                                page.Canvas.DrawString(number, fontb, brush, new System.Drawing.PointF(x + stampDia / 2, y + stampDia / 2), format);
+                                page.Canvas.DrawString(number, font, brush, new System.Drawing.PointF(x + stampDia / 2, y + stampDia / 2), format);
                                 page.Canvas.Restore(state);
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(Range);
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(pagenum);
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(stampRange);
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(pageCell);
                             }
 
                         }
@@ -361,8 +359,7 @@ namespace ExcelAddIn2
         }
         public void UpdateNavigationButtons()
         {
-            var worksheets = engineeringWorksheets;
-            int worksheetCount = worksheets.Count;
+            int worksheetCount = engineeringWorksheets.Count;
 
             // Back is disabled on the first sheet and forward on the last, which keeps
             // currentWorksheetIndex inside engineeringWorksheets.

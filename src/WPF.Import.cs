@@ -40,7 +40,7 @@ namespace ExcelAddIn2
         {
             int tag = int.Parse(stampsCanvas.Tag.ToString());
             var ws = (Excel.Worksheet)InitialWorkbook.Worksheets["DimenproDrawing1"];
-            int lastRow = (int)ws.Cells.SpecialCells(Excel.XlCellType.xlCellTypeLastCell, Type.Missing).Row;
+            int lastRow = ws.Cells.SpecialCells(Excel.XlCellType.xlCellTypeLastCell, Type.Missing).Row;
 
             for (int i = lastRow; i >= 1; --i)
             {
@@ -218,7 +218,7 @@ namespace ExcelAddIn2
             removeWorksheet();
             removeStamps();
 
-            var lastWorksheet = (Excel.Worksheet)null;
+            Excel.Worksheet drawingSheet = null;
 
             using (PdfDocument pdfDoc = new PdfDocument())
             {
@@ -242,21 +242,21 @@ namespace ExcelAddIn2
                     {
                         // The indexer throws when the sheet does not exist, and the catch then
                         // creates it at the end of the workbook under the same name.
-                        lastWorksheet = (Excel.Worksheet)InitialWorkbook.Worksheets["DimenproDrawing" + pageIndex];
+                        drawingSheet = (Excel.Worksheet)InitialWorkbook.Worksheets["DimenproDrawing" + pageIndex];
                         // The sheet is made visible so it can be activated and pasted into; it is
                         // hidden again after the paste.
-                        lastWorksheet.Visible = XlSheetVisibility.xlSheetVisible;
-                        lastWorksheet.Activate();
-                        lastWorksheet.Application.DisplayAlerts = true;
+                        drawingSheet.Visible = XlSheetVisibility.xlSheetVisible;
+                        drawingSheet.Activate();
+                        drawingSheet.Application.DisplayAlerts = true;
                     }
                     catch
                     {
-                        lastWorksheet =
+                        drawingSheet =
                             (Excel.Worksheet)InitialWorkbook.Worksheets.Add(After: InitialWorkbook.Worksheets[InitialWorkbook.Worksheets.Count]);
-                        lastWorksheet.Visible = XlSheetVisibility.xlSheetVisible;
-                        lastWorksheet.Name = "DimenproDrawing" + pageIndex;
-                        lastWorksheet.Activate();
-                        lastWorksheet.Application.DisplayAlerts = true;
+                        drawingSheet.Visible = XlSheetVisibility.xlSheetVisible;
+                        drawingSheet.Name = "DimenproDrawing" + pageIndex;
+                        drawingSheet.Activate();
+                        drawingSheet.Application.DisplayAlerts = true;
                     }
 
                     var pageRotation = pdfDoc.Pages[0].Rotation;
@@ -284,7 +284,7 @@ namespace ExcelAddIn2
                             // The image reaches the sheet through the clipboard, replacing
                             // whatever the user had copied.
                             System.Windows.Clipboard.SetImage(bitmapImage);
-                            var destinationCell = (Excel.Range)lastWorksheet.Cells[1, 1];
+                            var destinationCell = (Excel.Range)drawingSheet.Cells[1, 1];
 
                             destinationCell.Select();
                             // A1 is cleared before the paste and its value put back afterwards.
@@ -294,12 +294,12 @@ namespace ExcelAddIn2
                             // Events, screen updates and recalculation are suspended for the
                             // paste; the finally block restores them even when it fails, leaving
                             // calculation automatic.
-                            lastWorksheet.Application.EnableEvents = false;
-                            lastWorksheet.Application.ScreenUpdating = false;
-                            lastWorksheet.Application.Calculation = Excel.XlCalculation.xlCalculationManual;
+                            drawingSheet.Application.EnableEvents = false;
+                            drawingSheet.Application.ScreenUpdating = false;
+                            drawingSheet.Application.Calculation = Excel.XlCalculation.xlCalculationManual;
                             try
                             {
-                                lastWorksheet.PasteSpecial(destinationCell, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Excel.XlPasteType.xlPasteAll, false);
+                                drawingSheet.PasteSpecial(destinationCell, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Excel.XlPasteType.xlPasteAll, false);
                             }
                             catch (COMException ex)
                             {
@@ -313,9 +313,9 @@ namespace ExcelAddIn2
                             }
                             finally
                             {
-                                lastWorksheet.Application.EnableEvents = true;
-                                lastWorksheet.Application.ScreenUpdating = true;
-                                lastWorksheet.Application.Calculation = Excel.XlCalculation.xlCalculationAutomatic;
+                                drawingSheet.Application.EnableEvents = true;
+                                drawingSheet.Application.ScreenUpdating = true;
+                                drawingSheet.Application.Calculation = Excel.XlCalculation.xlCalculationAutomatic;
                             }
 
                             destinationCell.Value = currentValue;
@@ -325,11 +325,11 @@ namespace ExcelAddIn2
                         }
                     }
 
-                    ((Excel.Range)lastWorksheet.Cells[1, 10]).Value = filePath;
+                    ((Excel.Range)drawingSheet.Cells[1, 10]).Value = filePath;
                     // Very hidden sheets cannot be unhidden from Excel's own interface.
-                    lastWorksheet.Visible = XlSheetVisibility.xlSheetVeryHidden;
+                    drawingSheet.Visible = XlSheetVisibility.xlSheetVeryHidden;
 
-                    Marshal.ReleaseComObject(lastWorksheet);
+                    Marshal.ReleaseComObject(drawingSheet);
                 }
             }
 
@@ -355,38 +355,37 @@ namespace ExcelAddIn2
             removeWorksheet();
             removeStamps();
 
-            var lastWorksheet = (Excel.Worksheet)null;
+            Excel.Worksheet drawingSheet = null;
 
             try
             {
-                lastWorksheet = (Excel.Worksheet)InitialWorkbook.Worksheets["DimenproDrawing1"];
-                lastWorksheet.Visible = XlSheetVisibility.xlSheetVisible;
-                lastWorksheet.Activate();
-                lastWorksheet.Application.DisplayAlerts = true;
+                drawingSheet = (Excel.Worksheet)InitialWorkbook.Worksheets["DimenproDrawing1"];
+                drawingSheet.Visible = XlSheetVisibility.xlSheetVisible;
+                drawingSheet.Activate();
+                drawingSheet.Application.DisplayAlerts = true;
             }
             catch
             {
-                lastWorksheet =
+                drawingSheet =
                     (Excel.Worksheet)InitialWorkbook.Worksheets.Add(After: InitialWorkbook.Worksheets[InitialWorkbook.Worksheets.Count]);
-                lastWorksheet.Visible = XlSheetVisibility.xlSheetVisible;
-                lastWorksheet.Name = "DimenproDrawing1";
-                lastWorksheet.Activate();
-                lastWorksheet.Application.DisplayAlerts = true;
+                drawingSheet.Visible = XlSheetVisibility.xlSheetVisible;
+                drawingSheet.Name = "DimenproDrawing1";
+                drawingSheet.Activate();
+                drawingSheet.Application.DisplayAlerts = true;
             }
 
 
             using (var memoryStream = new MemoryStream())
             {
-                var path = filePath;
-                var bitmapFrame = new BitmapImage();
-                bitmapFrame.BeginInit();
+                var sourceImage = new BitmapImage();
+                sourceImage.BeginInit();
                 // UriKind.Absolute makes a relative path throw here.
-                bitmapFrame.UriSource = new Uri(path, UriKind.Absolute);
-                bitmapFrame.CacheOption = BitmapCacheOption.OnLoad;
-                bitmapFrame.EndInit();
+                sourceImage.UriSource = new Uri(filePath, UriKind.Absolute);
+                sourceImage.CacheOption = BitmapCacheOption.OnLoad;
+                sourceImage.EndInit();
 
                 // The image is re-encoded as PNG, whatever its source format.
-                PngBitmapEncoder encoder = new PngBitmapEncoder { Frames = { BitmapFrame.Create(bitmapFrame) } };
+                PngBitmapEncoder encoder = new PngBitmapEncoder { Frames = { BitmapFrame.Create(sourceImage) } };
                 encoder.Save(memoryStream);
 
                 // Cria um BitmapImage a partir do stream de memória
@@ -399,18 +398,18 @@ namespace ExcelAddIn2
                 bitmapImage.Freeze(); // Necessário para usar em outras threads
 
                 System.Windows.Clipboard.SetImage(bitmapImage);
-                var destinationCell = (Excel.Range)lastWorksheet.Cells[1, 1];
+                var destinationCell = (Excel.Range)drawingSheet.Cells[1, 1];
 
                 destinationCell.Select();
                 var currentValue = destinationCell.Value;
                 destinationCell.Clear();
 
-                lastWorksheet.Application.EnableEvents = false;
-                lastWorksheet.Application.ScreenUpdating = false;
-                lastWorksheet.Application.Calculation = Excel.XlCalculation.xlCalculationManual;
+                drawingSheet.Application.EnableEvents = false;
+                drawingSheet.Application.ScreenUpdating = false;
+                drawingSheet.Application.Calculation = Excel.XlCalculation.xlCalculationManual;
                 try
                 {
-                    lastWorksheet.PasteSpecial(destinationCell, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Excel.XlPasteType.xlPasteAll, false);
+                    drawingSheet.PasteSpecial(destinationCell, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Excel.XlPasteType.xlPasteAll, false);
                 }
                 catch (COMException ex)
                 {
@@ -424,19 +423,19 @@ namespace ExcelAddIn2
                 }
                 finally
                 {
-                    lastWorksheet.Application.EnableEvents = true;
-                    lastWorksheet.Application.ScreenUpdating = true;
-                    lastWorksheet.Application.Calculation = Excel.XlCalculation.xlCalculationAutomatic;
+                    drawingSheet.Application.EnableEvents = true;
+                    drawingSheet.Application.ScreenUpdating = true;
+                    drawingSheet.Application.Calculation = Excel.XlCalculation.xlCalculationAutomatic;
                 }
 
                 destinationCell.Value = currentValue;
 
                 memoryStream.Dispose();
             }
-            ((Excel.Range)lastWorksheet.Cells[1, 10]).Value = filePath;
-            lastWorksheet.Visible = XlSheetVisibility.xlSheetVeryHidden;
+            ((Excel.Range)drawingSheet.Cells[1, 10]).Value = filePath;
+            drawingSheet.Visible = XlSheetVisibility.xlSheetVeryHidden;
 
-            Marshal.ReleaseComObject(lastWorksheet);
+            Marshal.ReleaseComObject(drawingSheet);
 
             engineeringWorksheets.Clear();
             getWorksheet();

@@ -57,7 +57,7 @@ namespace ExcelAddIn2
 			if (clickPosition.X == -1 && clickPosition.Y == -1)
 			{
 				IsStamping = false;
-				CurrentFunction.Text = ""; ;
+				CurrentFunction.Text = "";
 				MessageBox.Show(ExcelAddIn2.Language.strings.ButtonInserStamp_Cancelled);
 				return;
 			}
@@ -109,12 +109,12 @@ namespace ExcelAddIn2
 						}
 					}
 
-					double di = Properties.Settings.Default.stampDia;
-					StackPanel tempStamp = CreateNumberedStamp(tempNumberInt, di);
+					double stampDia = Properties.Settings.Default.stampDia;
+					StackPanel tempStamp = CreateNumberedStamp(tempNumberInt, stampDia);
 					// The stored position is the top-left corner, offset half the diameter so the
 					// balloon is centred on the click.
-					Canvas.SetLeft(tempStamp, clickPosition.X - di / 2);
-					Canvas.SetTop(tempStamp, clickPosition.Y - di / 2);
+					Canvas.SetLeft(tempStamp, clickPosition.X - stampDia / 2);
+					Canvas.SetTop(tempStamp, clickPosition.Y - stampDia / 2);
 
 					stampsCanvas.Children.Insert(previousEntryNumber, tempStamp);
 
@@ -129,16 +129,16 @@ namespace ExcelAddIn2
 					Microsoft.Office.Interop.Excel.Range valuesRange = xlDrawingsSheet.Range[xlDrawingsSheet.Cells[tempNumberInt, 1], xlDrawingsSheet.Cells[tempNumberInt, 4]];
 					object[,] values =  { {
 										tempNumberInt,
-										clickPosition.X - di / 2,
-										clickPosition.Y - di / 2,
+										clickPosition.X - stampDia / 2,
+										clickPosition.Y - stampDia / 2,
 										currentWorksheetIndex } };
 
 					valuesRange.Value2 = values;
 
-					Microsoft.Office.Interop.Excel.Range r = xlDrawingsSheet.UsedRange;
-					int iRow = r.Rows.Count;
+					Microsoft.Office.Interop.Excel.Range usedRange = xlDrawingsSheet.UsedRange;
+					int usedRowCount = usedRange.Rows.Count;
 
-					for (int i = tempNumberInt; i <= iRow; i++)
+					for (int i = tempNumberInt; i <= usedRowCount; i++)
 					{
 						Microsoft.Office.Interop.Excel.Range xlRange = xlDrawingsSheet.Cells[i, 1];
 						xlRange.Value = i;
@@ -156,7 +156,7 @@ namespace ExcelAddIn2
 					}
 
 					Marshal.ReleaseComObject(balloon);
-					Marshal.ReleaseComObject(r);
+					Marshal.ReleaseComObject(usedRange);
 					Marshal.ReleaseComObject(valuesRange);
 					Marshal.ReleaseComObject(rng);
 					Marshal.ReleaseComObject(xlDrawingsSheet);
@@ -181,7 +181,7 @@ namespace ExcelAddIn2
 				System.Windows.MessageBox.Show(ExcelAddIn2.Language.strings.inputnumbers, ExcelAddIn2.Language.strings.inputerror, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
 			}
 			Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
-			CurrentFunction.Text = ""; ;
+			CurrentFunction.Text = "";
 			IsStamping = false;
 		}
 	}

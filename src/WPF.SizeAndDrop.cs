@@ -25,24 +25,24 @@ namespace ExcelAddIn2
             }
 
 
-            ComboBox tb = sender as ComboBox;
+            ComboBox comboBox = sender as ComboBox;
 
             // The setting holds a diameter while the combo lists radii, so the old radius is half
             // of it; stored 20 gives 10.
             double previousSelectValue = ExcelAddIn2.Properties.Settings.Default.stampDia / 2.0;
             try
             {
-                if (tb.SelectedItem != null && Double.TryParse((tb.SelectedItem as ComboBoxItem).Content.ToString(), out double doubleValue))
+                if (comboBox.SelectedItem != null && Double.TryParse((comboBox.SelectedItem as ComboBoxItem).Content.ToString(), out double doubleValue))
                 {
                     // Stored back as a diameter; picking 12 saves 24 in both the setting and cell
                     // E1 of the drawing sheet.
                     ExcelAddIn2.Properties.Settings.Default.stampDia = doubleValue * 2.0;
                     ExcelAddIn2.Properties.Settings.Default.Save();
 
-                    Excel.Worksheet valueHolder = (Excel.Worksheet)InitialWorkbook.Sheets["DimenproDrawing1"];
+                    Excel.Worksheet drawingSheet = (Excel.Worksheet)InitialWorkbook.Sheets["DimenproDrawing1"];
 
-                    Excel.Range valueHolderRange = valueHolder.Cells[1, 5];
-                    valueHolderRange.Value = doubleValue * 2.0;
+                    Excel.Range stampDiaCell = drawingSheet.Cells[1, 5];
+                    stampDiaCell.Value = doubleValue * 2.0;
 
                     // The radius change drives the shift: going from 10 to 12 gives 2, so a
                     // balloon stored at (100, 50) moves to (98, 48). No change means no row is
@@ -50,33 +50,33 @@ namespace ExcelAddIn2
                     var difference = doubleValue - previousSelectValue;
                     if (difference != 0)
                     {
-                        Excel.Range usedRange = valueHolder.UsedRange;
+                        Excel.Range usedRange = drawingSheet.UsedRange;
                         for (var i = 1; i <= usedRange.Rows.Count; i++)
                         {
 
-                            Excel.Range indexRange = valueHolder.Cells[i, 4];
+                            Excel.Range indexRange = drawingSheet.Cells[i, 4];
 
                             // Only rows whose fourth column matches the current drawing index are
                             // shifted; balloons of other drawings keep their positions.
                             if (Int32.Parse(indexRange.Value2.ToString()) == currentWorksheetIndex)
                             {
-                                Excel.Range currentRange = valueHolder.Range[valueHolder.Cells[i, 1], valueHolder.Cells[i, 3]];
+                                Excel.Range currentRange = drawingSheet.Range[drawingSheet.Cells[i, 1], drawingSheet.Cells[i, 3]];
                                 // Value2 of a multi-cell range is a 1-based array, so [1, 2] and
                                 // [1, 3] are the second and third columns of this row.
-                                object[,] jsonData = (object[,])currentRange.Value2;
+                                object[,] values = (object[,])currentRange.Value2;
 
-                                var x = jsonData[1, 2].ToString();
-                                var y = jsonData[1, 3].ToString();
+                                var x = values[1, 2].ToString();
+                                var y = values[1, 3].ToString();
 
                                 var newX = double.Parse(x) - difference;
                                 var newY = double.Parse(y) - difference;
 
-                                jsonData[1, 2] = newX;
-                                jsonData[1, 3] = newY;
+                                values[1, 2] = newX;
+                                values[1, 3] = newY;
 
                                 // The whole three-column block is written back at once, including
                                 // the untouched first column.
-                                currentRange.Value2 = jsonData;
+                                currentRange.Value2 = values;
                                 Marshal.ReleaseComObject(currentRange);
                             }
                             Marshal.ReleaseComObject(indexRange);
@@ -85,8 +85,8 @@ namespace ExcelAddIn2
                         }
                         Marshal.ReleaseComObject(usedRange);
                     }
-                    Marshal.ReleaseComObject(valueHolderRange);
-                    Marshal.ReleaseComObject(valueHolder);
+                    Marshal.ReleaseComObject(stampDiaCell);
+                    Marshal.ReleaseComObject(drawingSheet);
                 }
             }
             catch (Exception ex)
@@ -116,7 +116,7 @@ namespace ExcelAddIn2
             MatrixTransform transform = new MatrixTransform();
             // Identity matrix clears zoom and pan; both canvases share this one transform
             // instance, so they stay aligned.
-            transform.Matrix = new Matrix(1, 0, 0, 1, 0, 0);
+            transform.Matrix = Matrix.Identity;
             myCanvas.RenderTransform = transform;
             stampsCanvas.RenderTransform = transform;
         }

@@ -29,7 +29,7 @@ namespace ExcelAddIn2
             {
                 if (hitTest.VisualHit is StackPanel || hitTest.VisualHit is System.Windows.Shapes.Ellipse || hitTest.VisualHit is TextBlock)
                 {
-                    _elementToDrag = true;
+                    _isDraggingStamp = true;
                     startPoint = e.GetPosition(this.stampsCanvas);
                 }
             }
@@ -40,8 +40,8 @@ namespace ExcelAddIn2
                 {
                     // The hit element is a stamp's Ellipse or TextBlock, and its parent is the
                     // stamp's StackPanel.
-                    var clickedSystemStackPanel = System.Windows.Media.VisualTreeHelper.GetParent(this.stampsCanvas.InputHitTest(e.GetPosition(this.stampsCanvas)) as System.Windows.UIElement) as StackPanel;
-                    int deletedStampesNumber = int.Parse(clickedSystemStackPanel.Children.OfType<TextBlock>().FirstOrDefault().Text);
+                    var clickedStamp = System.Windows.Media.VisualTreeHelper.GetParent(this.stampsCanvas.InputHitTest(e.GetPosition(this.stampsCanvas)) as System.Windows.UIElement) as StackPanel;
+                    int deletedStampNumber = int.Parse(clickedStamp.Children.OfType<TextBlock>().FirstOrDefault().Text);
 
                     // iterate thru remaining stamps and decrease their panel's number by 1
                     for (int i = 1; i < this.stampsCanvas.Children.Count; i++)
@@ -50,7 +50,7 @@ namespace ExcelAddIn2
                         int panelNumber = int.Parse(numberTextBlock.Text);
                         // Only higher numbers shift down, keeping the numbering unbroken: deleting
                         // 3 from 1..5 leaves 1..4.
-                        if (panelNumber > deletedStampesNumber)
+                        if (panelNumber > deletedStampNumber)
                         {
                             numberTextBlock.Text = (panelNumber - 1).ToString();
                         }
@@ -64,29 +64,28 @@ namespace ExcelAddIn2
                     {
                         Excel.Range rng = stampsNumberingSheet.Cells[row, 1];
 
-                        int cordinateBase = deletedStampesNumber;
-                        Excel.Range rng2 = stampsNumberingSheet.Cells[1, 5];
+                        Excel.Range stampDiaCell = stampsNumberingSheet.Cells[1, 5];
 
-                        if (rng.Value != null && rng.Value.ToString() == cordinateBase.ToString())
+                        if (rng.Value != null && rng.Value.ToString() == deletedStampNumber.ToString())
                         {
 
                             // Stamp 1's row also holds the diameter in column E, so that row is
                             // cleared as far as Z, while other rows only lose A:D. The diameter
                             // is then written back into E1 for the stamps that remain.
-                            if (cordinateBase == 1)
+                            if (deletedStampNumber == 1)
                             {
-                                Excel.Range dr = stampsNumberingSheet.Range[$"A{row.ToString()}", $"Z{row.ToString()}"];
-                                dr.Delete(Type.Missing);
-                                Marshal.ReleaseComObject(dr);
-                                Marshal.ReleaseComObject(rng2);
-                                rng2 = stampsNumberingSheet.Cells[1, 5];
-                                rng2.Value2 = Properties.Settings.Default.stampDia;
+                                Excel.Range stampRowRange = stampsNumberingSheet.Range[$"A{row.ToString()}", $"Z{row.ToString()}"];
+                                stampRowRange.Delete(Type.Missing);
+                                Marshal.ReleaseComObject(stampRowRange);
+                                Marshal.ReleaseComObject(stampDiaCell);
+                                stampDiaCell = stampsNumberingSheet.Cells[1, 5];
+                                stampDiaCell.Value2 = Properties.Settings.Default.stampDia;
                             }
                             else
                             {
-                                Excel.Range dr = stampsNumberingSheet.Range[$"A{row.ToString()}", $"D{row.ToString()}"];
-                                dr.Delete(Type.Missing);
-                                Marshal.ReleaseComObject(dr);
+                                Excel.Range stampRowRange = stampsNumberingSheet.Range[$"A{row.ToString()}", $"D{row.ToString()}"];
+                                stampRowRange.Delete(Type.Missing);
+                                Marshal.ReleaseComObject(stampRowRange);
                             }
 
                             // The rows below have moved up into this row, so each one from here
@@ -97,17 +96,17 @@ namespace ExcelAddIn2
 
                                 // Every cell in column A from this row to the old last row must
                                 // hold an integer, or int.Parse throws.
-                                int cordinateModified = (int.Parse(rng1.Value.ToString()) - 1);
-                                rng1.Value = cordinateModified.ToString();
+                                int newNumber = (int.Parse(rng1.Value.ToString()) - 1);
+                                rng1.Value = newNumber.ToString();
                                 Marshal.ReleaseComObject(rng1);
                             }
                         }
                         Marshal.ReleaseComObject(rng);
-                        Marshal.ReleaseComObject(rng2);
+                        Marshal.ReleaseComObject(stampDiaCell);
                     }
 
 
-                    this.stampsCanvas.Children.Remove(clickedSystemStackPanel);
+                    this.stampsCanvas.Children.Remove(clickedStamp);
                 }
                 // This runs even when no stamp was hit.
                 GetLastStampNumber(); //recalculate last stamp number after stamp deletion
@@ -206,15 +205,15 @@ namespace ExcelAddIn2
             Excel.Worksheet stampsNumberingSheet = this.engineeringWorksheets[0];
 
             Excel.Range usedRange = stampsNumberingSheet.UsedRange;
-            Excel.Range rnggre = stampsNumberingSheet.Cells[1, 1];
+            Excel.Range firstCell = stampsNumberingSheet.Cells[1, 1];
             // The next number is the used row count plus one when A1 has a value: 4 rows give 5.
-            int cordinata = usedRange.Rows.Count;
-            if (cordinata >= 1 && rnggre.Value2 != null)
+            int usedRowCount = usedRange.Rows.Count;
+            if (usedRowCount >= 1 && firstCell.Value2 != null)
             {
-                this.stampsCanvas.Tag = cordinata + 1;
-                lastStampIndex = cordinata + 1;
+                this.stampsCanvas.Tag = usedRowCount + 1;
+                lastStampIndex = usedRowCount + 1;
             }
-            else if (cordinata == 1)
+            else if (usedRowCount == 1)
             {
                 this.stampsCanvas.Tag = 1;
                 lastStampIndex = 1;

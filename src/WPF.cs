@@ -40,7 +40,7 @@ namespace ExcelAddIn2
 
         private Point _lastPosition;
         private bool _isDragging;
-        private bool _elementToDrag;
+        private bool _isDraggingStamp;
         double scale = 1;
         Point startPoint;
         bool isFirstClick = false;
@@ -156,21 +156,21 @@ namespace ExcelAddIn2
             // Tải hình ảnh từ worksheet
             if (InitialWorkbook.Worksheets.Cast<Excel.Worksheet>().Any(sheet => sheet.Name == worksheetName))
             {
-                Excel.Worksheet dytsheet = (Excel.Worksheet)InitialWorkbook.Sheets[worksheetName];
+                Excel.Worksheet drawingSheet = (Excel.Worksheet)InitialWorkbook.Sheets[worksheetName];
                 // The drawing sheet on show is the one that Button_Click pastes into.
-                sheet = dytsheet;
-                foreach (Excel.Picture picture in dytsheet.Pictures() as Excel.Pictures)
+                sheet = drawingSheet;
+                foreach (Excel.Picture picture in drawingSheet.Pictures() as Excel.Pictures)
                 {
                     // Only a picture anchored at A1 is treated as the drawing. Each other picture
                     // met before it disables export and zoom, and a later A1 match turns them back
                     // on.
-                    if (picture.TopLeftCell.Address == dytsheet.Range["A1"].Address)
+                    if (picture.TopLeftCell.Address == drawingSheet.Range["A1"].Address)
                     {
 
                         picture.Select();
                         // Protection is taken off for the rescale and put back after the copy.
-                        bool wasProtected = dytsheet.ProtectContents;
-                        dytsheet.Unprotect("63100061");
+                        bool wasProtected = drawingSheet.ProtectContents;
+                        drawingSheet.Unprotect("63100061");
 
                         Excel.Shape frame = picture.ShapeRange.Item(1);
 
@@ -187,7 +187,7 @@ namespace ExcelAddIn2
                         picture.Copy(); // Sao chép hình ảnh
                         if (wasProtected)
                         {
-                            dytsheet.Protect("63100061");
+                            drawingSheet.Protect("63100061");
                         }
 
                         // Hiển thị hình ảnh trong WPF Image control
@@ -342,28 +342,28 @@ namespace ExcelAddIn2
             if (InitialWorkbook.Worksheets.Cast<Excel.Worksheet>().Any(sheet => sheet.Name == "DimenproDrawing1"))
             {
                 // Load stamps
-                Excel.Worksheet _dytsheet = (Excel.Worksheet)InitialWorkbook.Sheets["DimenproDrawing1"];
-                Excel.Range lastRow = _dytsheet.UsedRange;
-                Excel.Range stampRow = _dytsheet.Cells[1, 5];
+                Excel.Worksheet drawingSheet = (Excel.Worksheet)InitialWorkbook.Sheets["DimenproDrawing1"];
+                Excel.Range usedRange = drawingSheet.UsedRange;
+                Excel.Range stampDiaCell = drawingSheet.Cells[1, 5];
                 // Stamps load only when the sheet has more than one used cell and E1 holds a
                 // diameter. Otherwise nothing is drawn and the saved setting is left alone.
-                if (lastRow.Count > 1 &&stampRow.Value2 != null)
+                if (usedRange.Count > 1 &&stampDiaCell.Value2 != null)
                 {
-                    Double stampDia = double.Parse(stampRow.Value2.ToString());
+                    Double stampDia = double.Parse(stampDiaCell.Value2.ToString());
                     // The diameter read from E1 replaces the saved user setting.
                     Properties.Settings.Default.stampDia = stampDia;
                     Properties.Settings.Default.Save();
                     // Row layout is number, left and top in columns 1–3, the page index in column
                     // 4, and the diameter in E1. Every row in the used range needs an integer in
                     // column 4, or parsing throws.
-                    for (int row = 1; row <= lastRow.Rows.Count; row++)
+                    for (int row = 1; row <= usedRange.Rows.Count; row++)
                     {
-                        Excel.Range range = _dytsheet.Cells[row, 4];
+                        Excel.Range range = drawingSheet.Cells[row, 4];
                         // Nếu giá trị ở cột 4 bằng với currentWorksheetIndex, thì tiếp tục đọc các giá trị
                         if (int.Parse(range.Value2.ToString()) == currentWorksheetIndex)
                         {
                             // Đọc giá trị từ các ô
-                            Excel.Range valueRange = (Excel.Range)_dytsheet.Range[_dytsheet.Cells[row, 1], _dytsheet.Cells[row, 3]];
+                            Excel.Range valueRange = drawingSheet.Range[drawingSheet.Cells[row, 1], drawingSheet.Cells[row, 3]];
                             object[,] value = valueRange.Value2;
 
                             string numberText = value[1, 1].ToString();
@@ -374,14 +374,14 @@ namespace ExcelAddIn2
                             double left = double.Parse(leftText);
                             double top = double.Parse(topText);
 
-                            StackPanel fulStamp = CreateNumberedStamp(number, stampDia);
+                            StackPanel stamp = CreateNumberedStamp(number, stampDia);
 
-                            stampsCanvas.Children.Add(fulStamp);
+                            stampsCanvas.Children.Add(stamp);
 
-                            Canvas.SetLeft(fulStamp, left);
-                            Canvas.SetTop(fulStamp, top);
+                            Canvas.SetLeft(stamp, left);
+                            Canvas.SetTop(stamp, top);
 
-                            fulStamp.Orientation = Orientation.Vertical;
+                            stamp.Orientation = Orientation.Vertical;
                             // The tag follows the last matching row in sheet order, not the
                             // highest number. If rows for the page hold 5 then 2, the next stamp
                             // is 3.
@@ -395,8 +395,8 @@ namespace ExcelAddIn2
 
                 // Release objects
 
-                Marshal.ReleaseComObject(stampRow);
-                Marshal.ReleaseComObject(lastRow);
+                Marshal.ReleaseComObject(stampDiaCell);
+                Marshal.ReleaseComObject(usedRange);
                 return;
             }
         }

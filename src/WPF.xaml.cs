@@ -37,7 +37,7 @@ namespace ExcelAddIn2
                 _lastPosition = mousePos;
                 myEllipse.Visibility = Visibility.Hidden;
             }
-            if (e.RightButton == MouseButtonState.Pressed && _elementToDrag)
+            if (e.RightButton == MouseButtonState.Pressed && _isDraggingStamp)
             {
                 Point currentPoint = e.GetPosition(stampsCanvas);
 
@@ -56,12 +56,12 @@ namespace ExcelAddIn2
                 // startPoint advances on every move, so each diff covers only the latest step.
                 startPoint = currentPoint;
             }
-            if (e.RightButton == MouseButtonState.Released && _elementToDrag)
+            if (e.RightButton == MouseButtonState.Released && _isDraggingStamp)
             {
                 var rightparentContainer = (stampsCanvas.InputHitTest(e.GetPosition(stampsCanvas)) is UIElement rightHit ? VisualTreeHelper.GetParent(rightHit) : null) as StackPanel;
                 // The flag is cleared before the write, so the release is handled once even when
                 // no balloon is hit.
-                _elementToDrag = false;
+                _isDraggingStamp = false;
                 if (rightparentContainer != null)
                 {
                     var textBlock = rightparentContainer.Children.OfType<TextBlock>().FirstOrDefault();
@@ -69,12 +69,12 @@ namespace ExcelAddIn2
                     double rightContainerTop = Canvas.GetTop(rightparentContainer);
                     // The balloon number comes from its first TextBlock and also serves as the
                     // worksheet row.
-                    int c = int.Parse(textBlock.Text);
+                    int balloonNumber = int.Parse(textBlock.Text);
                     Excel.Worksheet worksheet = (Excel.Worksheet)InitialWorkbook.Worksheets["DimenproDrawing1"];
-                    dynamic rng = worksheet.Range[worksheet.Cells[c, 1], worksheet.Cells[c, 4]];
-                    // Row c, columns A to D, gets the number, left, top and sheet index. For
+                    dynamic rng = worksheet.Range[worksheet.Cells[balloonNumber, 1], worksheet.Cells[balloonNumber, 4]];
+                    // That row, columns A to D, gets the number, left, top and sheet index. For
                     // example, balloon 7 at (120, 45) on sheet 2 writes 7, 120, 45, 2 into A7:D7.
-                    rng.Value2 = new object[,] { { c, rightContainerLeft, rightContainerTop, currentWorksheetIndex } };
+                    rng.Value2 = new object[,] { { balloonNumber, rightContainerLeft, rightContainerTop, currentWorksheetIndex } };
                     // The COM wrappers are released explicitly so these references do not keep
                     // Excel objects alive.
                     Marshal.ReleaseComObject(rng);
