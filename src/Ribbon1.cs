@@ -550,16 +550,16 @@ namespace ExcelAddIn2
                     {
                         continue;
                     }
-                    Range r = range.Offset[0, 1];
+                    Range toleranceCell = range.Offset[0, 1];
 
                     // With ToleranceSetting off, the tolerance text sits in the next column and is
                     // joined to the dimension. For example, "10" and "+0.1" / "-0.2" on two lines
                     // give "10 +0.1/-0.2", which parses to upper 10.1 and lower 9.8.
                     if (!Properties.Settings.Default.ToleranceSetting)
                     {
-                        if (r.Value != null)
+                        if (toleranceCell.Value != null)
                         {
-                            strTemp = r.Value.ToString().Replace(Environment.NewLine, "/");
+                            strTemp = toleranceCell.Value.ToString().Replace(Environment.NewLine, "/");
                             strTemp = range.Value.ToString() + " " + strTemp;
                         }
                         else
@@ -600,10 +600,10 @@ namespace ExcelAddIn2
                             Marshal.ReleaseComObject(xRangeU);
                         }
 
-                        Range range1 = Globals.ThisAddIn.Application.Range[Globals.ThisAddIn.Application.Cells[i, startRange.Column], Globals.ThisAddIn.Application.Cells[i, endRange.Column]];
+                        Range measuredCells = Globals.ThisAddIn.Application.Range[Globals.ThisAddIn.Application.Cells[i, startRange.Column], Globals.ThisAddIn.Application.Cells[i, endRange.Column]];
 
                         
-                        foreach (Range cell in range1.Cells)
+                        foreach (Range cell in measuredCells.Cells)
                         {
                             for (int column = 1; column <= cell.Columns.Count; column++)
                             {
@@ -612,9 +612,9 @@ namespace ExcelAddIn2
                             }
                             Marshal.ReleaseComObject(cell);
                         }
-                        Marshal.ReleaseComObject(range1);
+                        Marshal.ReleaseComObject(measuredCells);
                     }
-                    Marshal.ReleaseComObject(r);
+                    Marshal.ReleaseComObject(toleranceCell);
                     Marshal.ReleaseComObject(range);
                 }
             }
@@ -720,15 +720,15 @@ namespace ExcelAddIn2
             }
             catch
             {
-                List<string> ModifiedportionsList = new List<string>();
+                List<string> numericPieces = new List<string>();
                 foreach (var chunk in strArray)
                 {
                     if (Regex.IsMatch(chunk, numberPattern))
                     {
-                        ModifiedportionsList.Add(chunk);
+                        numericPieces.Add(chunk);
                     }
                 }
-                strArray = ModifiedportionsList.ToArray();
+                strArray = numericPieces.ToArray();
                 matches = Regex.Matches(strArray[0], numberPattern);
                 number = double.Parse(matches[0].Value);
             }
