@@ -39,8 +39,8 @@ namespace ExcelAddIn2
 				ChkStamp.IsChecked = false;
 			}
 
-			string tempNumber = Microsoft.VisualBasic.Interaction.InputBox(ExcelAddIn2.Language.strings.enternumber, ExcelAddIn2.Language.strings.addballoon, "", -1, -1);
-			if (tempNumber == "")
+			string enteredNumber = Microsoft.VisualBasic.Interaction.InputBox(ExcelAddIn2.Language.strings.enternumber, ExcelAddIn2.Language.strings.addballoon, "", -1, -1);
+			if (enteredNumber == "")
 			{
 				return;
 			}
@@ -63,7 +63,7 @@ namespace ExcelAddIn2
 			}
 
 			string pattern = @"^[1-9]\d*$";
-			bool isValid = Regex.IsMatch(tempNumber, pattern);
+			bool isValid = Regex.IsMatch(enteredNumber, pattern);
 
 			if (isValid)
 			{
@@ -74,12 +74,12 @@ namespace ExcelAddIn2
 				TextBlock currentBalloonNumberBlock = (stampsCanvas.Children[currentStampsCount] as StackPanel).Children.OfType<TextBlock>().FirstOrDefault();
 				int offset = int.Parse(currentBalloonNumberBlock.Text) - currentStampsCount;
 
-				int previousEntryNumber = int.Parse(tempNumber) - offset;
+				int insertIndex = int.Parse(enteredNumber) - offset;
 
-				int tempNumberInt = int.Parse(tempNumber);
+				int newNumber = int.Parse(enteredNumber);
 				// Only numbers up to one past the current highest are accepted, so no gap is left
 				// in the sequence.
-				if (tempNumberInt > int.Parse(currentBalloonNumberBlock.Text) + 1)
+				if (newNumber > int.Parse(currentBalloonNumberBlock.Text) + 1)
 				{
 					Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
 					CurrentFunction.Text = "";
@@ -88,7 +88,7 @@ namespace ExcelAddIn2
 					return;
 				}
 
-				if (previousEntryNumber <= 0)
+				if (insertIndex <= 0)
 				{
 					Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
 					CurrentFunction.Text = "";
@@ -103,32 +103,32 @@ namespace ExcelAddIn2
 					for (int i = 1; i < stampsCanvas.Children.Count; i++)
 					{
 						TextBlock entryNumberInCanvas = (stampsCanvas.Children[i] as StackPanel).Children.OfType<TextBlock>().FirstOrDefault();
-						if (int.Parse(entryNumberInCanvas.Text) >= tempNumberInt)
+						if (int.Parse(entryNumberInCanvas.Text) >= newNumber)
 						{
 							entryNumberInCanvas.Text = (int.Parse(entryNumberInCanvas.Text) + 1).ToString();
 						}
 					}
 
 					double stampDia = Properties.Settings.Default.stampDia;
-					StackPanel tempStamp = CreateNumberedStamp(tempNumberInt, stampDia);
+					StackPanel newStamp = CreateNumberedStamp(newNumber, stampDia);
 					// The stored position is the top-left corner, offset half the diameter so the
 					// balloon is centred on the click.
-					Canvas.SetLeft(tempStamp, clickPosition.X - stampDia / 2);
-					Canvas.SetTop(tempStamp, clickPosition.Y - stampDia / 2);
+					Canvas.SetLeft(newStamp, clickPosition.X - stampDia / 2);
+					Canvas.SetTop(newStamp, clickPosition.Y - stampDia / 2);
 
-					stampsCanvas.Children.Insert(previousEntryNumber, tempStamp);
+					stampsCanvas.Children.Insert(insertIndex, newStamp);
 
 					//Update the Drawings sheet
 					Microsoft.Office.Interop.Excel.Worksheet xlDrawingsSheet = InitialWorkbook.Worksheets["DimenproDrawing1"];
 					Microsoft.Office.Interop.Excel.Shape balloon = xlDrawingsSheet.Shapes.Item(xlDrawingsSheet.Shapes.Count);
-					Microsoft.Office.Interop.Excel.Range rng = xlDrawingsSheet.Range["A" + tempNumberInt.ToString(), "D" + tempNumberInt.ToString()];
+					Microsoft.Office.Interop.Excel.Range rng = xlDrawingsSheet.Range["A" + newNumber.ToString(), "D" + newNumber.ToString()];
 					// Sheet row N holds balloon N. Shifting A:D down opens row N for the new
 					// entry, and the loop below rewrites column A to match the shifted row
 					// numbers.
 					rng.Insert(XlInsertShiftDirection.xlShiftDown);
-					Microsoft.Office.Interop.Excel.Range valuesRange = xlDrawingsSheet.Range[xlDrawingsSheet.Cells[tempNumberInt, 1], xlDrawingsSheet.Cells[tempNumberInt, 4]];
+					Microsoft.Office.Interop.Excel.Range valuesRange = xlDrawingsSheet.Range[xlDrawingsSheet.Cells[newNumber, 1], xlDrawingsSheet.Cells[newNumber, 4]];
 					object[,] values =  { {
-										tempNumberInt,
+										newNumber,
 										clickPosition.X - stampDia / 2,
 										clickPosition.Y - stampDia / 2,
 										currentWorksheetIndex } };
@@ -138,7 +138,7 @@ namespace ExcelAddIn2
 					Microsoft.Office.Interop.Excel.Range usedRange = xlDrawingsSheet.UsedRange;
 					int usedRowCount = usedRange.Rows.Count;
 
-					for (int i = tempNumberInt; i <= usedRowCount; i++)
+					for (int i = newNumber; i <= usedRowCount; i++)
 					{
 						Microsoft.Office.Interop.Excel.Range xlRange = xlDrawingsSheet.Cells[i, 1];
 						xlRange.Value = i;
@@ -164,15 +164,15 @@ namespace ExcelAddIn2
 					// The renumbering loop may already have raised this block's Text, so Text here
 					// is the highest number after the insert. Either branch sets Tag to that
 					// highest number plus one.
-					if (int.Parse(tempNumber) == int.Parse(currentBalloonNumberBlock.Text) + 1) //the Stamp number is level with the highest curent Tag
+					if (int.Parse(enteredNumber) == int.Parse(currentBalloonNumberBlock.Text) + 1) //the Stamp number is level with the highest curent Tag
 					{
-						stampsCanvas.Tag = int.Parse(tempNumber) + 1;
+						stampsCanvas.Tag = int.Parse(enteredNumber) + 1;
 					}
 					else
 					{
 						stampsCanvas.Tag = int.Parse(currentBalloonNumberBlock.Text) + 1;
 					}
-					tempStamp.Orientation = System.Windows.Controls.Orientation.Vertical;
+					newStamp.Orientation = System.Windows.Controls.Orientation.Vertical;
 				}
 				GetLastStampNumber();
 			}
