@@ -495,8 +495,8 @@ namespace ExcelAddIn2
                 // Wheel zoom scales both axes by the same factor, so the mean of M11 and M22 is
                 // that factor.
                 var scale = (matrix.M11 + matrix.M22) / 2;
-                var offsetXNow = ((MatrixTransform)Canvas.RenderTransform).Matrix.OffsetX;
-                var offsetYNow = ((MatrixTransform)Canvas.RenderTransform).Matrix.OffsetY;
+                var offsetXNow = matrix.OffsetX;
+                var offsetYNow = matrix.OffsetY;
                 var screenWidth = myGrid.Width;
                 var screenHeight = myGrid.Height;
                 // This converts the centre of the grid into untransformed canvas units: (half

@@ -164,9 +164,9 @@ namespace ExcelAddIn2
 					// The renumbering loop may already have raised this block's Text, so Text here
 					// is the highest number after the insert. Either branch sets Tag to that
 					// highest number plus one.
-					if (int.Parse(enteredNumber) == int.Parse(currentBalloonNumberBlock.Text) + 1) //the Stamp number is level with the highest curent Tag
+					if (newNumber == int.Parse(currentBalloonNumberBlock.Text) + 1) //the Stamp number is level with the highest curent Tag
 					{
-						stampsCanvas.Tag = int.Parse(enteredNumber) + 1;
+						stampsCanvas.Tag = newNumber + 1;
 					}
 					else
 					{
